@@ -1,0 +1,66 @@
+using System;
+
+using Avalonia;
+using Avalonia.Controls;
+using Avalonia.Controls.ApplicationLifetimes;
+using Avalonia.Markup.Xaml;
+using Avalonia.Metadata;
+
+[assembly: XmlnsDefinition("https://github.com/avaloniaui", "TalvaLio.Views")]
+
+namespace TalvaLio
+{
+    public partial class App : Application
+    {
+        /// <summary>
+        /// The Launcher window; windows the pages open are owned by it.
+        /// </summary>
+        public static Views.Launcher MainWindow { get; private set; }
+
+        [STAThread]
+        public static void Main(string[] args)
+        {
+            BuildAvaloniaApp().StartWithClassicDesktopLifetime(args);
+        }
+
+        public static AppBuilder BuildAvaloniaApp()
+        {
+            return AppBuilder.Configure<App>().UsePlatformDetect().WithInterFont();
+        }
+
+        /// <summary>
+        /// Makes the Launcher over a new ViewModels.Launcher, as the start does.
+        /// </summary>
+        public static Views.Launcher CreateMainWindow()
+        {
+            MainWindow = new Views.Launcher() { DataContext = new ViewModels.Launcher() };
+            return MainWindow;
+        }
+
+        public static void ShowWindow(Window window)
+        {
+            window.Show(MainWindow);
+        }
+
+        public static void Quit(int exitCode)
+        {
+            if (Current?.ApplicationLifetime is IClassicDesktopStyleApplicationLifetime desktop)
+                desktop.Shutdown(exitCode);
+            else
+                Environment.Exit(exitCode);
+        }
+
+        public override void Initialize()
+        {
+            AvaloniaXamlLoader.Load(this);
+        }
+
+        public override void OnFrameworkInitializationCompleted()
+        {
+            if (ApplicationLifetime is IClassicDesktopStyleApplicationLifetime desktop)
+                desktop.MainWindow = CreateMainWindow();
+
+            base.OnFrameworkInitializationCompleted();
+        }
+    }
+}

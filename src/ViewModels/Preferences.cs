@@ -1,0 +1,65 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Text.Json;
+using System.Text.Json.Serialization;
+
+using Avalonia.Collections;
+
+using CommunityToolkit.Mvvm.ComponentModel;
+
+namespace TalvaLio.ViewModels
+{
+    /// <summary>
+    /// The person's settings, kept as JSON in the application data folder.
+    /// </summary>
+    public class Preferences : ObservableObject
+    {
+        public static Preferences Instance => _instance ??= Load();
+
+        public double EditorFontSize { get; set; } = 13;
+
+        public int DefaultTabWidth { get; set; } = 4;
+
+        public bool UseSystemWindowFrame { get; set; }
+
+        public List<Workspace> Workspaces { get; set; } = new();
+
+        public AvaloniaList<RepositoryNode> RepositoryNodes { get; set; } = new();
+
+        [JsonIgnore]
+        public Workspace ActiveWorkspace => Workspaces.Find(x => x.IsActive);
+
+        public void Save()
+        {
+            Directory.CreateDirectory(Path.GetDirectoryName(FilePath)!);
+            File.WriteAllText(FilePath, JsonSerializer.Serialize(this, Options));
+        }
+
+        private static Preferences Load()
+        {
+            Preferences pref = null;
+            try
+            {
+                if (File.Exists(FilePath))
+                    pref = JsonSerializer.Deserialize<Preferences>(File.ReadAllText(FilePath), Options);
+            }
+            catch
+            {
+                // A broken file starts the person afresh rather than stopping the program.
+            }
+
+            pref ??= new Preferences();
+            if (pref.Workspaces.Count == 0)
+                pref.Workspaces.Add(new Workspace() { Name = "Default" });
+            if (pref.ActiveWorkspace == null)
+                pref.Workspaces[0].IsActive = true;
+            return pref;
+        }
+
+        private static string FilePath => Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "TalvaLio", "preference.json");
+
+        private static readonly JsonSerializerOptions Options = new() { WriteIndented = true };
+        private static Preferences _instance;
+    }
+}

@@ -1,0 +1,68 @@
+using System.Threading.Tasks;
+
+using Avalonia.Controls;
+using Avalonia.Headless;
+using Avalonia.Headless.XUnit;
+using Avalonia.Input;
+
+using TalvaLio.ViewModels;
+
+using Xunit;
+
+namespace TalvaLio.Tests
+{
+    public class ShellTests
+    {
+        [AvaloniaFact]
+        public void StartShowsWelcomePage()
+        {
+            var window = App.CreateMainWindow();
+            window.Show();
+
+            var launcher = (Launcher)window.DataContext;
+            Assert.Single(launcher.Pages);
+            Assert.IsType<ViewModels.Welcome>(launcher.ActivePage.Data);
+            Assert.False(launcher.ActivePage.Node.IsRepository);
+            window.Close();
+        }
+
+        public class FailingPopup : Popup
+        {
+            [System.ComponentModel.DataAnnotations.Required]
+            public string Name { get; set; }
+
+            public bool Ran { get; private set; }
+
+            public override async Task<bool> Sure()
+            {
+                Ran = true;
+                await new Commands.Command() { WorkingDirectory = System.IO.Path.GetTempPath(), Args = { "no-such-command" } }.ExecAsync();
+                return true;
+            }
+        }
+
+        [AvaloniaFact]
+        public async Task PopupValidatesThenKeepsGitErrorAndEscapeCancels()
+        {
+            var window = App.CreateMainWindow();
+            window.Show();
+            var page = ((Launcher)window.DataContext).ActivePage;
+
+            var popup = new FailingPopup();
+            page.Popup = popup;
+            await page.ProcessPopup();
+            Assert.False(popup.Ran);
+            Assert.True(popup.HasErrors);
+
+            popup.Name = "x";
+            await page.ProcessPopup();
+            Assert.True(popup.Ran);
+            Assert.Same(popup, page.Popup);
+            Assert.Contains("no-such-command", page.PopupError);
+
+            window.KeyPressQwerty(PhysicalKey.Escape, RawInputModifiers.None);
+            Assert.Null(page.Popup);
+            window.Close();
+        }
+    }
+}

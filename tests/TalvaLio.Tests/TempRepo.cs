@@ -1,0 +1,53 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+
+namespace TalvaLio.Tests
+{
+    /// <summary>
+    /// A temporary git repository with its own user, removed on Dispose.
+    /// </summary>
+    public sealed class TempRepo : IDisposable
+    {
+        public string Path { get; }
+
+        public TempRepo(bool bare = false)
+        {
+            Path = Directory.CreateTempSubdirectory("talvalio-").FullName;
+            Git(bare ? "init --bare -b main" : "init -b main");
+            Git("config user.name Tester");
+            Git("config user.email tester@example.com");
+        }
+
+        public string Git(string args, string dir = null)
+        {
+            var start = new ProcessStartInfo("git", args) { WorkingDirectory = dir ?? Path, RedirectStandardOutput = true, RedirectStandardError = true };
+            using var proc = Process.Start(start)!;
+            var output = proc.StandardOutput.ReadToEnd();
+            var error = proc.StandardError.ReadToEnd();
+            proc.WaitForExit();
+            if (proc.ExitCode != 0)
+                throw new InvalidOperationException($"git {args}: {error}");
+            return output.Trim();
+        }
+
+        public void Commit(string file, string content, string message)
+        {
+            File.WriteAllText(System.IO.Path.Combine(Path, file), content);
+            Git($"add {file}");
+            Git($"commit -q -m \"{message}\"");
+        }
+
+        public void Dispose()
+        {
+            try
+            {
+                Directory.Delete(Path, true);
+            }
+            catch
+            {
+                // A git process may still hold a file; the temporary folder is cleaned later.
+            }
+        }
+    }
+}

@@ -1,0 +1,26 @@
+using System;
+using System.IO;
+
+using Avalonia;
+using Avalonia.Headless;
+
+using TalvaLio.Tests;
+
+[assembly: AvaloniaTestApplication(typeof(TestApp))]
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
+namespace TalvaLio.Tests
+{
+    /// <summary>
+    /// Builds the real App headless, with preferences in a folder of its own.
+    /// </summary>
+    public static class TestApp
+    {
+        public static AppBuilder BuildAvaloniaApp()
+        {
+            var config = Path.Combine(Path.GetTempPath(), "talvalio-tests-" + Environment.ProcessId);
+            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", config);
+            return AppBuilder.Configure<App>().UseSkia().UseHeadless(new AvaloniaHeadlessPlatformOptions() { UseHeadlessDrawing = false });
+        }
+    }
+}
