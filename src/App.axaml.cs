@@ -37,6 +37,14 @@ namespace TalvaLio
             return MainWindow;
         }
 
+        /// <summary>
+        /// The English string of a Text.* key.
+        /// </summary>
+        public static string Text(string key)
+        {
+            return Current?.FindResource(key) as string ?? key;
+        }
+
         public static void ShowWindow(Window window)
         {
             window.Show(MainWindow);

@@ -1,4 +1,6 @@
+using Avalonia;
 using Avalonia.Controls;
+using Avalonia.Input;
 
 namespace TalvaLio.Views
 {
@@ -7,6 +9,29 @@ namespace TalvaLio.Views
         public Welcome()
         {
             InitializeComponent();
+        }
+
+        private void OnTreeDoubleTapped(object sender, TappedEventArgs e)
+        {
+            if ((e.Source as StyledElement)?.DataContext is ViewModels.RepositoryNode node && DataContext is ViewModels.Welcome welcome)
+            {
+                welcome.OpenNode(node);
+                e.Handled = true;
+            }
+        }
+
+        private void OnTreeContextRequested(object sender, ContextRequestedEventArgs e)
+        {
+            if ((e.Source as StyledElement)?.DataContext is not ViewModels.RepositoryNode node || DataContext is not ViewModels.Welcome welcome)
+                return;
+
+            var delete = new MenuItem() { Header = App.Text(node.IsRepository ? "Text.DeleteRepositoryNode.TitleForRepository" : "Text.DeleteRepositoryNode.TitleForGroup") };
+            delete.Click += (_, _) => welcome.DeleteNode(node);
+
+            var menu = new ContextMenu();
+            menu.Items.Add(delete);
+            menu.Open(Tree);
+            e.Handled = true;
         }
     }
 }

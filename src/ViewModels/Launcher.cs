@@ -1,3 +1,5 @@
+using System.IO;
+
 using Avalonia.Collections;
 
 using CommunityToolkit.Mvvm.ComponentModel;
@@ -23,6 +25,41 @@ namespace TalvaLio.ViewModels
             welcome.Data = new Welcome(this, welcome);
             Pages.Add(welcome);
             ActivePage = welcome;
+
+            var workspace = Preferences.Instance.ActiveWorkspace;
+            if (workspace.RestoreOnStartup)
+                OpenWorkspacePages(workspace);
+        }
+
+        /// <summary>
+        /// Adds the repository to the tree (once) and opens it.
+        /// </summary>
+        public void OpenRepository(string path)
+        {
+            OpenRepositoryInTab(Preferences.Instance.FindOrAddRepository(path));
+        }
+
+        /// <summary>
+        /// Activates the repository's page, opening one first when there is none.
+        /// </summary>
+        public void OpenRepositoryInTab(RepositoryNode node)
+        {
+            foreach (var opened in Pages)
+            {
+                if (opened.Node.Id == node.Id)
+                {
+                    ActivePage = opened;
+                    return;
+                }
+            }
+
+            var page = new LauncherPage(node);
+            var repo = new Repository(node.Id, page);
+            page.Data = repo;
+            Pages.Add(page);
+            ActivePage = page;
+            SavePages();
+            _ = repo.RefreshAsync();
         }
 
         public void CloseTab(object param)
@@ -35,6 +72,34 @@ namespace TalvaLio.ViewModels
             Pages.Remove(page);
             if (_activePage == page || _activePage == null)
                 ActivePage = Pages[System.Math.Max(0, idx - 1)];
+            SavePages();
+        }
+
+        /// <summary>
+        /// Opens the repository pages a workspace had, skipping folders that are gone.
+        /// </summary>
+        private void OpenWorkspacePages(Workspace workspace)
+        {
+            foreach (var path in workspace.Repositories.ToArray())
+            {
+                if (Directory.Exists(path))
+                    OpenRepositoryInTab(Preferences.Instance.FindNode(path) ?? new RepositoryNode() { Id = path, Name = Path.GetFileName(path), IsRepository = true });
+            }
+        }
+
+        /// <summary>
+        /// Keeps the open repository pages in the active workspace.
+        /// </summary>
+        private void SavePages()
+        {
+            var workspace = Preferences.Instance.ActiveWorkspace;
+            workspace.Repositories.Clear();
+            foreach (var page in Pages)
+            {
+                if (page.Node.IsRepository)
+                    workspace.Repositories.Add(page.Node.Id);
+            }
+            Preferences.Instance.Save();
         }
 
         private LauncherPage _activePage;

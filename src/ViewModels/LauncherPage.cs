@@ -51,7 +51,11 @@ namespace TalvaLio.ViewModels
             try
             {
                 if (await popup.Sure())
+                {
                     Popup = null;
+                    if (Data is Repository repo)
+                        await repo.RefreshAsync();
+                }
             }
             catch (Exception e)
             {

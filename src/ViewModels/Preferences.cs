@@ -30,6 +30,43 @@ namespace TalvaLio.ViewModels
         [JsonIgnore]
         public Workspace ActiveWorkspace => Workspaces.Find(x => x.IsActive);
 
+        public RepositoryNode FindNode(string id, AvaloniaList<RepositoryNode> nodes = null)
+        {
+            foreach (var node in nodes ?? RepositoryNodes)
+            {
+                if (node.Id == id)
+                    return node;
+                if (FindNode(id, node.SubNodes) is { } found)
+                    return found;
+            }
+            return null;
+        }
+
+        /// <summary>
+        /// The tree's node of a repository, added at the root the first time.
+        /// </summary>
+        public RepositoryNode FindOrAddRepository(string path)
+        {
+            var node = FindNode(path);
+            if (node == null)
+            {
+                node = new RepositoryNode() { Id = path, Name = Path.GetFileName(path), IsRepository = true };
+                RepositoryNodes.Add(node);
+                Save();
+            }
+            return node;
+        }
+
+        public void RemoveNode(RepositoryNode target, AvaloniaList<RepositoryNode> nodes = null)
+        {
+            nodes ??= RepositoryNodes;
+            if (!nodes.Remove(target))
+            {
+                foreach (var node in nodes)
+                    RemoveNode(target, node.SubNodes);
+            }
+        }
+
         public void Save()
         {
             Directory.CreateDirectory(Path.GetDirectoryName(FilePath)!);

@@ -1,0 +1,25 @@
+using System.Collections.Generic;
+
+namespace TalvaLio.Commands
+{
+    public class QueryStashes : Command
+    {
+        public QueryStashes(string repo)
+        {
+            WorkingDirectory = repo;
+            Args = ["stash", "list", "--format=%gd%x00%H%x00%s"];
+        }
+
+        public List<Models.Stash> Result()
+        {
+            var stashes = new List<Models.Stash>();
+            foreach (var line in ReadToEnd().StdOut.Split('\n', System.StringSplitOptions.RemoveEmptyEntries))
+            {
+                var parts = line.Split('\0');
+                if (parts.Length == 3)
+                    stashes.Add(new Models.Stash() { Name = parts[0], SHA = parts[1], Message = parts[2] });
+            }
+            return stashes;
+        }
+    }
+}

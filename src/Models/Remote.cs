@@ -1,0 +1,8 @@
+namespace TalvaLio.Models
+{
+    public class Remote
+    {
+        public string Name { get; set; }
+        public string URL { get; set; }
+    }
+}

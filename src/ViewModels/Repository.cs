@@ -1,0 +1,125 @@
+using System.Collections.Generic;
+using System.Threading.Tasks;
+
+using CommunityToolkit.Mvvm.ComponentModel;
+
+namespace TalvaLio.ViewModels
+{
+    /// <summary>
+    /// An open repository's page: what git says of it, and its popups.
+    /// </summary>
+    public class Repository : ObservableObject
+    {
+        public string FullPath { get; }
+
+        public LauncherPage Page { get; }
+
+        public List<Models.Branch> LocalBranches
+        {
+            get => _localBranches;
+            private set => SetProperty(ref _localBranches, value);
+        }
+
+        public List<Models.Branch> RemoteBranches
+        {
+            get => _remoteBranches;
+            private set => SetProperty(ref _remoteBranches, value);
+        }
+
+        public Models.Branch CurrentBranch => _localBranches.Find(x => x.IsCurrent);
+
+        public List<Models.Tag> Tags
+        {
+            get => _tags;
+            private set => SetProperty(ref _tags, value);
+        }
+
+        public List<Models.Remote> Remotes
+        {
+            get => _remotes;
+            private set => SetProperty(ref _remotes, value);
+        }
+
+        public List<Models.Stash> Stashes
+        {
+            get => _stashes;
+            private set => SetProperty(ref _stashes, value);
+        }
+
+        public List<Models.Submodule> Submodules
+        {
+            get => _submodules;
+            private set => SetProperty(ref _submodules, value);
+        }
+
+        public List<Models.Worktree> Worktrees
+        {
+            get => _worktrees;
+            private set => SetProperty(ref _worktrees, value);
+        }
+
+        public List<Models.Commit> Commits
+        {
+            get => _commits;
+            private set => SetProperty(ref _commits, value);
+        }
+
+        public string CommitMessage
+        {
+            get => _commitMessage;
+            set => SetProperty(ref _commitMessage, value);
+        }
+
+        public Repository(string path, LauncherPage page)
+        {
+            FullPath = path;
+            Page = page;
+        }
+
+        public void ShowPopup(Popup popup)
+        {
+            Page.Popup = popup;
+        }
+
+        /// <summary>
+        /// Reads everything the page shows from git, off the UI thread.
+        /// </summary>
+        public async Task RefreshAsync()
+        {
+            var path = FullPath;
+            var logLimits = GetLogLimits();
+            var branches = await Task.Run(() => new Commands.QueryBranches(path).Result());
+            var tags = await Task.Run(() => new Commands.QueryTags(path).Result());
+            var remotes = await Task.Run(() => new Commands.QueryRemotes(path).Result());
+            var stashes = await Task.Run(() => new Commands.QueryStashes(path).Result());
+            var submodules = await Task.Run(() => new Commands.QuerySubmodules(path).Result());
+            var worktrees = await Task.Run(() => new Commands.QueryWorktrees(path).Result());
+            var commits = await Task.Run(() => new Commands.QueryCommits(path, logLimits).Result());
+
+            LocalBranches = branches.FindAll(x => x.IsLocal);
+            RemoteBranches = branches.FindAll(x => !x.IsLocal);
+            OnPropertyChanged(nameof(CurrentBranch));
+            Tags = tags;
+            Remotes = remotes;
+            Stashes = stashes;
+            Submodules = submodules;
+            Worktrees = worktrees;
+            Commits = commits;
+        }
+
+        private List<string> GetLogLimits()
+        {
+            return ["--branches", "--remotes", "--tags", "HEAD"];
+        }
+
+        private List<Models.Branch> _localBranches = new();
+        private List<Models.Branch> _remoteBranches = new();
+        private List<Models.Tag> _tags = new();
+        private List<Models.Remote> _remotes = new();
+        private List<Models.Stash> _stashes = new();
+        private List<Models.Submodule> _submodules = new();
+        private List<Models.Worktree> _worktrees = new();
+        private List<Models.Commit> _commits = new();
+        private string _commitMessage = string.Empty;
+    }
+}
