@@ -1,6 +1,9 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Threading.Tasks;
+
+using Avalonia.Controls;
 
 namespace TalvaLio.Tests
 {
@@ -36,6 +39,31 @@ namespace TalvaLio.Tests
             File.WriteAllText(System.IO.Path.Combine(Path, file), content);
             Git($"add {file}");
             Git($"commit -q -m \"{message}\"");
+        }
+
+        /// <summary>
+        /// Opens the repository in the Launcher as the program does and reads it.
+        /// </summary>
+        public async Task<ViewModels.Repository> OpenAsync()
+        {
+            var window = App.CreateMainWindow();
+            window.Show();
+            var launcher = (ViewModels.Launcher)window.DataContext;
+            launcher.OpenRepository(Path);
+            var repo = (ViewModels.Repository)launcher.ActivePage.Data;
+            await repo.RefreshAsync();
+            return repo;
+        }
+
+        /// <summary>
+        /// Shows a view over its view model in a headless window.
+        /// </summary>
+        public static Window Show(Control view, object dataContext)
+        {
+            view.DataContext = dataContext;
+            var window = new Window() { Content = view };
+            window.Show();
+            return window;
         }
 
         public void Dispose()
