@@ -94,7 +94,7 @@ namespace TalvaLio.ViewModels
             return pref;
         }
 
-        private static string FilePath => Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "TalvaLio", "preference.json");
+        private static string FilePath => Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData, Environment.SpecialFolderOption.DoNotVerify), "TalvaLio", "preference.json");
 
         private static readonly JsonSerializerOptions Options = new() { WriteIndented = true };
         private static Preferences _instance;

@@ -16,8 +16,7 @@ namespace TalvaLio.Tests
         [AvaloniaFact]
         public void StartShowsWelcomePage()
         {
-            var window = App.CreateMainWindow();
-            window.Show();
+            var window = TestApp.Start();
 
             var launcher = (Launcher)window.DataContext;
             Assert.Single(launcher.Pages);
@@ -44,8 +43,7 @@ namespace TalvaLio.Tests
         [AvaloniaFact]
         public async Task PopupValidatesThenKeepsGitErrorAndEscapeCancels()
         {
-            var window = App.CreateMainWindow();
-            window.Show();
+            var window = TestApp.Start();
             var page = ((Launcher)window.DataContext).ActivePage;
 
             var popup = new FailingPopup();

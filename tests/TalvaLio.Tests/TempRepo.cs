@@ -46,9 +46,7 @@ namespace TalvaLio.Tests
         /// </summary>
         public async Task<ViewModels.Repository> OpenAsync()
         {
-            var window = App.CreateMainWindow();
-            window.Show();
-            var launcher = (ViewModels.Launcher)window.DataContext;
+            var launcher = (ViewModels.Launcher)TestApp.Start().DataContext;
             launcher.OpenRepository(Path);
             var repo = (ViewModels.Repository)launcher.ActivePage.Data;
             await repo.RefreshAsync();

@@ -22,5 +22,16 @@ namespace TalvaLio.Tests
             Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", config);
             return AppBuilder.Configure<App>().UseSkia().UseHeadless(new AvaloniaHeadlessPlatformOptions() { UseHeadlessDrawing = false });
         }
+
+        /// <summary>
+        /// Starts the Launcher as the program does, without the pages an earlier test left open.
+        /// </summary>
+        public static Views.Launcher Start()
+        {
+            ViewModels.Preferences.Instance.ActiveWorkspace.Repositories.Clear();
+            var window = App.CreateMainWindow();
+            window.Show();
+            return window;
+        }
     }
 }

@@ -1,0 +1,175 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Threading.Tasks;
+
+using Avalonia.Headless.XUnit;
+
+using TalvaLio.ViewModels;
+
+using Xunit;
+
+namespace TalvaLio.Tests
+{
+    public class WelcomeTests
+    {
+        private static (Launcher, ViewModels.Welcome) Start()
+        {
+            var launcher = (Launcher)TestApp.Start().DataContext;
+            return (launcher, (ViewModels.Welcome)launcher.Pages[0].Data);
+        }
+
+        private static string SavedPreferences()
+        {
+            return File.ReadAllText(Path.Combine(Environment.GetEnvironmentVariable("XDG_CONFIG_HOME"), "TalvaLio", "preference.json"));
+        }
+
+        [AvaloniaFact]
+        public async Task CloneRefusesEmptyUrlThenClonesAndOpens()
+        {
+            using var remote = new TempRepo(true);
+            using var source = new TempRepo();
+            source.Commit("a.txt", "a", "first");
+            source.Git($"push -q {remote.Path} main");
+            var parent = Directory.CreateTempSubdirectory().FullName;
+
+            var (launcher, welcome) = Start();
+            welcome.Clone();
+            var page = launcher.ActivePage;
+            var clone = Assert.IsType<Clone>(page.Popup);
+            TempRepo.Show(new Views.Clone(), clone);
+            clone.ParentFolder = parent;
+            await page.ProcessPopup();
+            Assert.Same(clone, page.Popup);
+            Assert.NotEmpty(clone.GetErrors(nameof(Clone.Remote)));
+
+            clone.Remote = remote.Path + "/";
+            Assert.Equal(Path.GetFileName(remote.Path), clone.Local);
+            await page.ProcessPopup();
+            Assert.Null(page.Popup);
+            var target = Path.Combine(parent, clone.Local);
+            Assert.Equal("first", remote.Git("log -1 --format=%s", target));
+            Assert.Equal(target, ((Repository)launcher.ActivePage.Data).FullPath);
+            Assert.NotNull(Preferences.Instance.FindNode(target));
+
+            // The same folder can't be cloned into twice.
+            clone = new Clone(launcher) { Remote = remote.Path, ParentFolder = parent };
+            Assert.False(clone.Check());
+        }
+
+        [AvaloniaFact]
+        public async Task OpenLocalAddsOnceAndPlainFolderOffersInit()
+        {
+            using var repo = new TempRepo();
+            var (launcher, welcome) = Start();
+            await welcome.OpenOrInitRepository(repo.Path);
+            await welcome.OpenOrInitRepository(repo.Path);
+            Assert.Equal(2, launcher.Pages.Count);
+            Assert.Single(Preferences.Instance.RepositoryNodes, x => x.Id == repo.Path);
+            Assert.Contains(repo.Path, SavedPreferences());
+
+            var folder = Directory.CreateTempSubdirectory().FullName;
+            await welcome.OpenOrInitRepository(folder);
+            var init = Assert.IsType<Init>(launcher.Pages[0].Popup);
+            TempRepo.Show(new Views.Init(), init);
+            Assert.Contains("not a git repository", init.Reason);
+            await launcher.Pages[0].ProcessPopup();
+            Assert.True(Directory.Exists(Path.Combine(folder, ".git")));
+            Assert.Equal(folder, ((Repository)launcher.ActivePage.Data).FullPath);
+        }
+
+        [AvaloniaFact]
+        public void OpenTerminalStartsInDefaultCloneDir()
+        {
+            var bin = Directory.CreateTempSubdirectory().FullName;
+            var dir = Directory.CreateTempSubdirectory().FullName;
+            var script = Path.Combine(bin, "x-terminal-emulator");
+            File.WriteAllText(script, $"#!/bin/sh\npwd > {bin}/cwd\n");
+            File.SetUnixFileMode(script, UnixFileMode.UserRead | UnixFileMode.UserWrite | UnixFileMode.UserExecute);
+            var path = Environment.GetEnvironmentVariable("PATH");
+            Environment.SetEnvironmentVariable("PATH", bin + ":" + path);
+            Preferences.Instance.ActiveWorkspace.DefaultCloneDir = dir;
+            try
+            {
+                Start().Item2.OpenTerminal();
+                for (var i = 0; i < 50 && !File.Exists(Path.Combine(bin, "cwd")); i++)
+                    System.Threading.Thread.Sleep(100);
+                Assert.Equal(dir, File.ReadAllText(Path.Combine(bin, "cwd")).Trim());
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("PATH", path);
+                Preferences.Instance.ActiveWorkspace.DefaultCloneDir = string.Empty;
+            }
+        }
+
+        [AvaloniaFact]
+        public async Task ScanAddsRootFolderOfRepositoriesAndDeleteRemovesIt()
+        {
+            var root = Directory.CreateTempSubdirectory().FullName;
+            using var a = new TempRepo();
+            using var b = new TempRepo();
+            Directory.Move(a.Path, Path.Combine(root, "a"));
+            Directory.CreateDirectory(Path.Combine(root, "group"));
+            Directory.Move(b.Path, Path.Combine(root, "group", "b"));
+            Directory.CreateDirectory(Path.Combine(root, "plain"));
+            Preferences.Instance.ActiveWorkspace.DefaultCloneDir = root;
+
+            var (launcher, welcome) = Start();
+            await welcome.ScanDefaultCloneDir();
+            Preferences.Instance.ActiveWorkspace.DefaultCloneDir = string.Empty;
+            var node = Preferences.Instance.FindNode(root);
+            Assert.False(node.IsRepository);
+            Assert.Equal(["a", "b"], node.SubNodes.Select(x => x.Name).Order());
+            Assert.Contains(Path.Combine(root, "group", "b"), SavedPreferences());
+
+            welcome.DeleteNode(node);
+            var popup = Assert.IsType<DeleteRepositoryNode>(launcher.ActivePage.Popup);
+            TempRepo.Show(new Views.DeleteRepositoryNode(), popup);
+            await launcher.ActivePage.ProcessPopup();
+            Assert.Null(Preferences.Instance.FindNode(Path.Combine(root, "a")));
+            Assert.DoesNotContain(Path.Combine(root, "group", "b"), SavedPreferences());
+            Assert.True(Directory.Exists(Path.Combine(root, "a")));
+        }
+
+        [AvaloniaFact]
+        public async Task OpenNodeShowsEveryList()
+        {
+            using var remote = new TempRepo(true);
+            using var sub = new TempRepo();
+            sub.Commit("s.txt", "s", "sub");
+            using var r = new TempRepo();
+            r.Commit("a.txt", "a", "first");
+            r.Git("tag v1");
+            r.Git($"remote add origin {remote.Path}");
+            r.Git("push -q -u origin main");
+            r.Commit("a.txt", "b", "second");
+            r.Git($"-c protocol.file.allow=always submodule -q add {sub.Path} mod");
+            r.Git("commit -qm sub");
+            File.WriteAllText(Path.Combine(r.Path, "a.txt"), "c");
+            r.Git("stash -q");
+            r.Git($"worktree add -q {r.Path}-wt -b side");
+
+            var (launcher, welcome) = Start();
+            var node = Preferences.Instance.FindOrAddRepository(r.Path);
+            welcome.OpenNode(node);
+            welcome.OpenNode(node);
+            Assert.Equal(2, launcher.Pages.Count);
+            var repo = (Repository)launcher.ActivePage.Data;
+            await repo.RefreshAsync();
+
+            var main = repo.LocalBranches.Find(x => x.Name == "main");
+            Assert.True(main.IsCurrent);
+            Assert.Equal("2↑", main.TrackStatusDescription);
+            Assert.Equal("origin/main", Assert.Single(repo.RemoteBranches).FriendlyName);
+            Assert.Equal("v1", Assert.Single(repo.Tags).Name);
+            Assert.Equal(remote.Path, Assert.Single(repo.Remotes).URL);
+            Assert.Equal("stash@{0}", Assert.Single(repo.Stashes).Name);
+            Assert.Equal("mod", Assert.Single(repo.Submodules).Path);
+            Assert.Equal("side", Assert.Single(repo.Worktrees).Branch);
+            Assert.Equal(["sub", "second", "first"], repo.Commits.ConvertAll(x => x.Subject));
+            Assert.Contains(repo.Commits[2].Decorators, x => x.IsTag && x.Name == "v1");
+            Directory.Delete(r.Path + "-wt", true);
+        }
+    }
+}
