@@ -27,7 +27,7 @@ namespace TalvaLio.Views
                 var v = Value;
                 Content = v <= 0 ? null : new Path()
                 {
-                    Data = this.FindResource("Icons.Bookmark") as Avalonia.Media.Geometry,
+                    Data = Application.Current?.FindResource("Icons.Bookmark") as Avalonia.Media.Geometry,
                     Fill = Converters.IntConverters.ToBookmarkBrush.Convert(v, typeof(object), null, null) as Avalonia.Media.IBrush,
                 };
             }
