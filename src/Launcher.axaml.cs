@@ -1,3 +1,5 @@
+using System;
+
 using Avalonia.Controls;
 using Avalonia.Input;
 using Avalonia.Interactivity;
@@ -34,6 +36,44 @@ namespace TalvaLio.Views
         {
             if (DataContext is ViewModels.Launcher { ActivePage: { } page })
                 await page.ProcessPopup();
+            e.Handled = true;
+        }
+
+        private void OpenPageSwitcher(object sender, RoutedEventArgs e)
+        {
+            ShowFlyout(sender, e, close => new LauncherPageSwitcher() { DataContext = new ViewModels.LauncherPageSwitcher((ViewModels.Launcher)DataContext, close) });
+        }
+
+        private void OpenWorkspaceSwitcher(object sender, RoutedEventArgs e)
+        {
+            ShowFlyout(sender, e, close => new WorkspaceSwitcher() { DataContext = new ViewModels.WorkspaceSwitcher((ViewModels.Launcher)DataContext, close) });
+        }
+
+        private void OpenConfigureWorkspace(object sender, RoutedEventArgs e)
+        {
+            App.ShowWindow(new ConfigureWorkspace() { DataContext = new ViewModels.ConfigureWorkspace() });
+            e.Handled = true;
+        }
+
+        /// <summary>
+        /// Windows read the frame preference when made, so it takes effect after a restart.
+        /// </summary>
+        private void ToggleSystemWindowFrame(object sender, RoutedEventArgs e)
+        {
+            ViewModels.Preferences.Instance.UseSystemWindowFrame = ((MenuItem)sender).IsChecked;
+            ViewModels.Preferences.Instance.Save();
+            App.ShowWindow(new ConfirmRestart());
+            e.Handled = true;
+        }
+
+        /// <summary>
+        /// Shows a switcher under its button, over a fresh view model that can close it.
+        /// </summary>
+        private static void ShowFlyout(object sender, RoutedEventArgs e, Func<Action, Control> make)
+        {
+            var flyout = new Flyout();
+            flyout.Content = make(flyout.Hide);
+            flyout.ShowAt((Control)sender);
             e.Handled = true;
         }
 

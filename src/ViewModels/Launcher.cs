@@ -1,4 +1,5 @@
 using System.IO;
+using System.Linq;
 
 using Avalonia.Collections;
 
@@ -18,6 +19,8 @@ namespace TalvaLio.ViewModels
             get => _activePage;
             set => SetProperty(ref _activePage, value);
         }
+
+        public Workspace ActiveWorkspace => Preferences.Instance.ActiveWorkspace;
 
         public Launcher()
         {
@@ -73,6 +76,21 @@ namespace TalvaLio.ViewModels
             if (_activePage == page || _activePage == null)
                 ActivePage = Pages[System.Math.Max(0, idx - 1)];
             SavePages();
+        }
+
+        /// <summary>
+        /// Closes the repository pages, which the old workspace keeps, and opens the new one's.
+        /// </summary>
+        public void SwitchWorkspace(Workspace workspace)
+        {
+            // Activated first, so the tab strip never selects a removed page.
+            ActivePage = Pages[0];
+            Pages.RemoveAll(Pages.Where(x => x.Node.IsRepository).ToList());
+            ActiveWorkspace.IsActive = false;
+            workspace.IsActive = true;
+            OnPropertyChanged(nameof(ActiveWorkspace));
+            OpenWorkspacePages(workspace);
+            Preferences.Instance.Save();
         }
 
         /// <summary>

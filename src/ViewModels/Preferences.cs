@@ -1,6 +1,6 @@
 using System;
-using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Text.Json;
 using System.Text.Json.Serialization;
 
@@ -23,12 +23,12 @@ namespace TalvaLio.ViewModels
 
         public bool UseSystemWindowFrame { get; set; }
 
-        public List<Workspace> Workspaces { get; set; } = new();
+        public AvaloniaList<Workspace> Workspaces { get; set; } = new();
 
         public AvaloniaList<RepositoryNode> RepositoryNodes { get; set; } = new();
 
         [JsonIgnore]
-        public Workspace ActiveWorkspace => Workspaces.Find(x => x.IsActive);
+        public Workspace ActiveWorkspace => Workspaces.FirstOrDefault(x => x.IsActive);
 
         public RepositoryNode FindNode(string id, AvaloniaList<RepositoryNode> nodes = null)
         {

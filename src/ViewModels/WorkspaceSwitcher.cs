@@ -1,0 +1,76 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+using CommunityToolkit.Mvvm.ComponentModel;
+
+namespace TalvaLio.ViewModels
+{
+    /// <summary>
+    /// The workspace button's flyout: picks a workspace and has the Launcher switch to it.
+    /// </summary>
+    public class WorkspaceSwitcher : ObservableObject
+    {
+        public List<Workspace> FilteredWorkspaces
+        {
+            get => _filteredWorkspaces;
+            private set => SetProperty(ref _filteredWorkspaces, value);
+        }
+
+        public string Filter
+        {
+            get => _filter;
+            set
+            {
+                if (SetProperty(ref _filter, value))
+                {
+                    UpdateFilteredWorkspaces();
+                    ActiveWorkspace = FilteredWorkspaces.FirstOrDefault();
+                }
+            }
+        }
+
+        /// <summary>
+        /// The selected workspace; the active one when the flyout opens.
+        /// </summary>
+        public Workspace ActiveWorkspace
+        {
+            get => _activeWorkspace;
+            set => SetProperty(ref _activeWorkspace, value);
+        }
+
+        public WorkspaceSwitcher(Launcher launcher, Action close)
+        {
+            _launcher = launcher;
+            _close = close;
+            UpdateFilteredWorkspaces();
+            _activeWorkspace = Preferences.Instance.ActiveWorkspace;
+        }
+
+        public void ClearFilter()
+        {
+            Filter = string.Empty;
+        }
+
+        public void Switch()
+        {
+            if (_activeWorkspace == null)
+                return;
+
+            if (!_activeWorkspace.IsActive)
+                _launcher.SwitchWorkspace(_activeWorkspace);
+            _close();
+        }
+
+        private void UpdateFilteredWorkspaces()
+        {
+            FilteredWorkspaces = Preferences.Instance.Workspaces.Where(x => x.Name.Contains(_filter, StringComparison.OrdinalIgnoreCase)).ToList();
+        }
+
+        private readonly Launcher _launcher;
+        private readonly Action _close;
+        private List<Workspace> _filteredWorkspaces;
+        private string _filter = string.Empty;
+        private Workspace _activeWorkspace;
+    }
+}
