@@ -121,6 +121,7 @@ namespace TalvaLio.Tests
             var window = TestApp.Start();
             var menu = (MenuFlyout)window.FindControl<Button>("MenuButton").Flyout;
             var item = (MenuItem)menu.Items[1];
+            // A click checks the item before its handler runs.
             item.IsChecked = true;
             item.RaiseEvent(new RoutedEventArgs(MenuItem.ClickEvent));
 
