@@ -27,18 +27,34 @@ namespace TalvaLio.Views
             switch (item)
             {
                 case Models.Branch { IsLocal: true } branch:
+                    var flow = new ViewModels.GitFlowFinish(repo, branch);
+                    if (flow.Type != Models.GitFlowBranchType.None)
+                        menu.Items.Add(Item("Text.GitFlow.Finish" + flow.Type, () => repo.ShowPopup(flow)));
+                    AddRevisionItems(menu, repo, branch, !branch.IsCurrent, branch.FullName);
                     break;
                 case Models.Branch branch:
+                    AddRevisionItems(menu, repo, branch, true, branch.FullName);
                     break;
                 case Models.Tag tag:
+                    menu.Items.Add(Item("Text.CheckoutDetached", () => repo.ShowPopup(new ViewModels.CheckoutDetached(repo, tag))));
+                    menu.Items.Add(Item("Text.PushTag", () => repo.ShowPopup(new ViewModels.PushTag(repo, tag))));
+                    menu.Items.Add(Item("Text.DeleteMultiTags", () => repo.ShowPopup(new ViewModels.DeleteMultipleTags(repo, SelectedOrClicked(list, tag)))));
+                    AddRevisionItems(menu, repo, tag, false, "refs/tags/" + tag.Name);
                     break;
                 case Models.Remote remote:
+                    menu.Items.Add(Item("Text.DeleteRemote", () => repo.ShowPopup(new ViewModels.DeleteRemote(repo, remote))));
+                    menu.Items.Add(Item("Text.PruneRemote", () => repo.ShowPopup(new ViewModels.PruneRemote(repo, remote))));
                     break;
                 case Models.Stash stash:
                     break;
                 case Models.Submodule submodule:
                     break;
                 case Models.Commit commit:
+                    menu.Items.Add(Item("Text.CheckoutDetached", () => repo.ShowPopup(new ViewModels.CheckoutDetached(repo, commit))));
+                    menu.Items.Add(Item("Text.Revert", () => repo.ShowPopup(new ViewModels.Revert(repo, commit))));
+                    if (commit.IsHead && commit.Parents.Count > 0)
+                        menu.Items.Add(Item("Text.DropHead", () => repo.ShowPopup(new ViewModels.DropHead(repo, commit))));
+                    AddRevisionItems(menu, repo, commit, !commit.IsHead, null);
                     break;
             }
 
@@ -56,6 +72,19 @@ namespace TalvaLio.Views
             e.Handled = true;
             if (menu.Items.Count > 0)
                 menu.Open(MenuButton);
+        }
+
+        /// <summary>
+        /// Items of a branch, tag or commit: rebase the current branch on it, archive it, and for a
+        /// ref the history filter.
+        /// </summary>
+        private static void AddRevisionItems(ContextMenu menu, ViewModels.Repository repo, object target, bool canRebase, string refName)
+        {
+            if (canRebase && repo.CurrentBranch != null)
+                menu.Items.Add(Item("Text.Rebase", () => repo.ShowPopup(new ViewModels.Rebase(repo, target))));
+            menu.Items.Add(Item("Text.Archive.Title", () => repo.ShowPopup(new ViewModels.Archive(repo, target))));
+            if (refName != null)
+                menu.Items.Add(new MenuItem() { Header = new FilterModeInGraph() { DataContext = new ViewModels.FilterModeInGraph(repo, refName) }, StaysOpenOnClick = true });
         }
 
         /// <summary>

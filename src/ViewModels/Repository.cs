@@ -64,6 +64,13 @@ namespace TalvaLio.ViewModels
             private set => SetProperty(ref _commits, value);
         }
 
+        /// <summary>
+        /// Full names of the refs the history shows only, or leaves out; kept while the page is open.
+        /// </summary>
+        public HashSet<string> FilteredRefs { get; } = new();
+
+        public HashSet<string> ExcludedRefs { get; } = new();
+
         public string CommitMessage
         {
             get => _commitMessage;
@@ -109,7 +116,20 @@ namespace TalvaLio.ViewModels
 
         private List<string> GetLogLimits()
         {
-            return ["--branches", "--remotes", "--tags", "HEAD"];
+            if (FilteredRefs.Count > 0)
+                return [.. FilteredRefs];
+
+            // Each --exclude holds only for the next --glob.
+            var limits = new List<string>();
+            foreach (var glob in new[] { "refs/heads/*", "refs/remotes/*", "refs/tags/*" })
+            {
+                foreach (var excluded in ExcludedRefs)
+                    limits.Add("--exclude=" + excluded);
+                limits.Add("--glob=" + glob);
+            }
+            if (!ExcludedRefs.Contains(CurrentBranch?.FullName ?? "HEAD"))
+                limits.Add("HEAD");
+            return limits;
         }
 
         private List<Models.Branch> _localBranches = new();

@@ -1,0 +1,14 @@
+namespace TalvaLio.Commands
+{
+    /// <summary>
+    /// `git remote remove|prune <name>`.
+    /// </summary>
+    public class Remote : Command
+    {
+        public Remote(string repo, string verb, string name)
+        {
+            WorkingDirectory = repo;
+            Args = ["remote", verb, name];
+        }
+    }
+}

@@ -1,0 +1,10 @@
+namespace TalvaLio.Models
+{
+    public enum GitFlowBranchType
+    {
+        None,
+        Feature,
+        Release,
+        Hotfix,
+    }
+}
