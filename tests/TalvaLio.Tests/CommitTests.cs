@@ -35,7 +35,7 @@ namespace TalvaLio.Tests
         private static TempRepo ThreeCommits()
         {
             var r = new TempRepo();
-            r.Commit("b.txt", "b", "first");
+            r.Commit("b.txt", "1\n2\n3\n", "first");
             r.Git("tag v1");
             r.Commit("a.txt", "1", "second");
             r.Commit("a.txt", "2", "third");
@@ -46,14 +46,15 @@ namespace TalvaLio.Tests
         public async Task CheckoutDetachedTagStashesAndReapplies()
         {
             using var r = ThreeCommits();
-            File.WriteAllText(Path.Combine(r.Path, "b.txt"), "local");
+            r.Commit("b.txt", "1\n2\nX\n", "fourth");
+            File.WriteAllText(Path.Combine(r.Path, "b.txt"), "L\n2\nX\n");
             var repo = await r.OpenAsync();
             var vm = new CheckoutDetached(repo, repo.Tags[0]) { DealWithLocalChanges = Models.DealWithLocalChanges.StashAndReapply };
             Assert.True(vm.HasLocalChanges);
             await Sure(new Views.CheckoutDetached(), vm);
             Assert.Equal(r.Git("rev-parse v1"), r.Git("rev-parse HEAD"));
             Assert.Equal("HEAD", r.Git("rev-parse --abbrev-ref HEAD"));
-            Assert.Equal("M b.txt", r.Git("status --porcelain"));
+            Assert.Equal("L\n2\n3\n", File.ReadAllText(Path.Combine(r.Path, "b.txt")));
         }
 
         [AvaloniaFact]
