@@ -17,28 +17,13 @@ namespace TalvaLio.ViewModels
         {
             _repo = repo;
             Target = target;
-            HasLocalChanges = Git("status", "--porcelain", "--untracked-files=no").ReadToEnd().StdOut.Trim().Length > 0;
+            HasLocalChanges = Commands.Checkout.HasLocalChanges(repo.FullPath);
         }
 
         public override async Task<bool> Sure()
         {
-            var stash = HasLocalChanges && DealWithLocalChanges == Models.DealWithLocalChanges.StashAndReapply;
-            if (stash)
-                await Git("stash", "push").ExecAsync();
-
-            var checkout = Git("checkout", "--detach", RevisionOf(Target));
-            if (DealWithLocalChanges == Models.DealWithLocalChanges.Discard)
-                checkout.Args.Add("-f");
-            await checkout.ExecAsync();
-
-            if (stash)
-                await Git("stash", "pop").ExecAsync();
+            await Commands.Checkout.RunAsync(_repo.FullPath, DealWithLocalChanges, ["--detach", RevisionOf(Target)]);
             return true;
-        }
-
-        private Commands.Command Git(params string[] args)
-        {
-            return new Commands.Command() { WorkingDirectory = _repo.FullPath, Args = [.. args] };
         }
 
         private readonly Repository _repo;

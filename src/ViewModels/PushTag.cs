@@ -17,7 +17,11 @@ namespace TalvaLio.ViewModels
             set => SetProperty(ref _selectedRemote, value, true);
         }
 
-        public bool PushAllRemotes { get; set; }
+        public bool PushAllRemotes
+        {
+            get => _pushAllRemotes;
+            set => SetProperty(ref _pushAllRemotes, value);
+        }
 
         public PushTag(Repository repo, Models.Tag target)
         {
@@ -29,12 +33,13 @@ namespace TalvaLio.ViewModels
 
         public override async Task<bool> Sure()
         {
-            foreach (var remote in PushAllRemotes ? Remotes : [_selectedRemote])
+            foreach (var remote in _pushAllRemotes ? Remotes : [_selectedRemote])
                 await new Commands.Push(_repo.FullPath, remote.Name, ["refs/tags/" + Target.Name], false).ExecAsync();
             return true;
         }
 
         private readonly Repository _repo;
         private Models.Remote _selectedRemote;
+        private bool _pushAllRemotes;
     }
 }
