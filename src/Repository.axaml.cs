@@ -3,6 +3,7 @@ using System.Linq;
 
 using Avalonia;
 using Avalonia.Controls;
+using Avalonia.Input;
 using Avalonia.Interactivity;
 
 namespace TalvaLio.Views
@@ -47,6 +48,12 @@ namespace TalvaLio.Views
                 menu.Open(list);
         }
 
+        private void OnCommitDoubleTapped(object sender, TappedEventArgs e)
+        {
+            if (DataContext is ViewModels.Repository repo && (e.Source as StyledElement)?.DataContext is Models.Commit commit)
+                App.ShowWindow(new CommitDetailStandalone() { DataContext = new ViewModels.CommitDetail(repo.FullPath, commit.SHA) });
+        }
+
         private void OnMenuButtonClicked(object sender, RoutedEventArgs e)
         {
             if (DataContext is not ViewModels.Repository repo)
@@ -67,7 +74,7 @@ namespace TalvaLio.Views
             return selected.Contains(clicked) ? selected : new List<T>() { clicked };
         }
 
-        private static MenuItem Item(string textKey, System.Action action)
+        internal static MenuItem Item(string textKey, System.Action action)
         {
             var item = new MenuItem() { Header = App.Text(textKey) };
             item.Click += (_, e) =>
