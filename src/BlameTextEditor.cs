@@ -76,7 +76,7 @@ namespace TalvaLio.Views
             public BlameMargin(BlameTextEditor editor)
             {
                 _editor = editor;
-                Margin = new Thickness(4, 0, 8, 0);
+                Margin = new Thickness(4, 0, 12, 0);
             }
 
             public override void Render(DrawingContext context)
@@ -162,8 +162,10 @@ namespace TalvaLio.Views
 
             private Models.BlameLine LineAt(double y)
             {
-                var line = TextView?.GetDocumentLineByVisualTop(y + TextView.VerticalOffset);
+                // Below the last line, the view would still answer the last line.
+                var view = TextView;
                 var data = _editor.BlameData;
+                var line = view != null && y + view.VerticalOffset < view.DocumentHeight ? view.GetDocumentLineByVisualTop(y + view.VerticalOffset) : null;
                 return line != null && data != null && line.LineNumber <= data.Count ? data[line.LineNumber - 1] : null;
             }
 

@@ -99,13 +99,6 @@ namespace TalvaLio.Views
             }
         }
 
-        protected override void OnDataContextChanged(EventArgs e)
-        {
-            base.OnDataContextChanged(e);
-            _highlighted = -1;
-            InvalidateVisual();
-        }
-
         private long _highlighted = -1;
     }
 }

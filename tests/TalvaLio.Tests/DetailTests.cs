@@ -23,31 +23,47 @@ namespace TalvaLio.Tests
             Assert.True(done());
         }
 
-        [AvaloniaFact]
-        public async Task DetailShowsRootCommitAndRefsContainingIt()
+        private static async Task<(ViewModels.CommitDetail, Views.CommitDetailStandalone)> OpenDetail(TempRepo r, int index)
         {
-            using var r = new TempRepo();
-            r.Commit("a.txt", "a", "first\n\nbody");
-            r.Git("tag v1");
-            r.Commit("b.txt", "b", "second");
             var repo = await r.OpenAsync();
-
-            var detail = new ViewModels.CommitDetail(repo.FullPath, repo.Commits[^1].SHA);
+            var detail = new ViewModels.CommitDetail(repo.FullPath, repo.Commits[index].SHA);
             var window = new Views.CommitDetailStandalone() { DataContext = detail };
             window.Show();
             await Until(() => detail.Changes.Count > 0);
+            return (detail, window);
+        }
+
+        [AvaloniaFact]
+        public async Task DetailShowsRootCommit()
+        {
+            using var r = new TempRepo();
+            r.Commit("a.txt", "a", "first\n\nbody");
+            r.Commit("b.txt", "b", "second");
+
+            var (detail, _) = await OpenDetail(r, 1);
             Assert.Equal("first\n\nbody", detail.Commit.Message);
             Assert.Equal("Tester", detail.Commit.Committer);
             Assert.Empty(detail.Commit.Parents);
             Assert.Equal("A a.txt", string.Join(",", detail.Changes.Select(x => $"{x.Status} {x.Path}")));
+        }
 
+        [AvaloniaFact]
+        public async Task ContainedInListsBranchesAndTags()
+        {
+            using var r = new TempRepo();
+            r.Commit("a.txt", "a", "first");
+            r.Git("tag v1");
+            r.Commit("b.txt", "b", "second");
+            r.Git("branch old HEAD~1");
+
+            var (_, window) = await OpenDetail(r, 1);
             var view = window.GetVisualDescendants().OfType<Views.CommitDetail>().First();
             var tracking = new Views.CommitRelationTracking();
             TempRepo.Show(tracking, null);
             await tracking.SetDataAsync(view);
             var refs = (List<Models.Decorator>)tracking.FindControl<ItemsControl>("Container").ItemsSource;
-            Assert.Equal("main,v1", string.Join(",", refs.Select(x => x.Name)));
-            Assert.True(refs[1].IsTag);
+            Assert.Equal("main,old,v1", string.Join(",", refs.Select(x => x.Name)));
+            Assert.True(refs[2].IsTag);
         }
 
         [AvaloniaFact]
