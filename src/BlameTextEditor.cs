@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
+using System.Threading.Tasks;
 
 using Avalonia;
 using Avalonia.Controls;
@@ -11,6 +12,7 @@ using Avalonia.Media;
 using AvaloniaEdit;
 using AvaloniaEdit.Document;
 using AvaloniaEdit.Editing;
+using AvaloniaEdit.Rendering;
 
 namespace TalvaLio.Views
 {
@@ -107,7 +109,7 @@ namespace TalvaLio.Views
                 return new Size(Format("0").WidthIncludingTrailingWhitespace * 40, 0);
             }
 
-            protected override void OnTextViewChanged(AvaloniaEdit.Rendering.TextView oldTextView, AvaloniaEdit.Rendering.TextView newTextView)
+            protected override void OnTextViewChanged(TextView oldTextView, TextView newTextView)
             {
                 if (oldTextView != null)
                     oldTextView.VisualLinesChanged -= OnVisualLinesChanged;
@@ -142,7 +144,7 @@ namespace TalvaLio.Views
                     return;
 
                 var repo = blame.Repo;
-                var commit = await System.Threading.Tasks.Task.Run(() => new Commands.QuerySingleCommit(repo, sha).Result());
+                var commit = await Task.Run(() => new Commands.QuerySingleCommit(repo, sha).Result());
                 // The pointer may have moved on while git ran.
                 if (commit != null && _hovered == sha)
                     ToolTip.SetTip(_editor, $"{commit.SHA}\n{commit.Author} <{commit.AuthorEmail}>  {commit.AuthorTimeStr}\n\n{commit.Message}");
