@@ -11,8 +11,7 @@ namespace TalvaLio.Views
     {
         public ConventionalCommitMessageBuilder()
         {
-            // Also hides the custom title bar row, whose visibility the XAML binds to the negation
-            // of this.
+            // Escape closes the window; the custom title bar row shows unless the system frame is used.
             CloseOnESC = true;
 
             InitializeComponent();

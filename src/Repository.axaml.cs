@@ -46,8 +46,11 @@ namespace TalvaLio.Views
                     menu.Items.Add(Item("Text.PruneRemote", () => repo.ShowPopup(new ViewModels.PruneRemote(repo, remote))));
                     break;
                 case Models.Stash stash:
+                    menu.Items.Add(Item("Text.ApplyStash", () => repo.ShowPopup(new ViewModels.ApplyStash(repo, stash))));
                     break;
                 case Models.Submodule submodule:
+                    menu.Items.Add(Item("Text.ChangeSubmoduleUrl", () => repo.ShowPopup(new ViewModels.ChangeSubmoduleUrl(repo, submodule))));
+                    menu.Items.Add(Item("Text.SetSubmoduleBranch", () => repo.ShowPopup(new ViewModels.SetSubmoduleBranch(repo, submodule))));
                     break;
                 case Models.Commit commit:
                     menu.Items.Add(Item("Text.CheckoutDetached", () => repo.ShowPopup(new ViewModels.CheckoutDetached(repo, commit))));
@@ -57,6 +60,12 @@ namespace TalvaLio.Views
                     AddRevisionItems(menu, repo, commit, !commit.IsHead, null);
                     break;
             }
+
+            // These act on the whole list, so they show on its rows and on its empty space alike.
+            if (list == StashList)
+                menu.Items.Add(Item("Text.ClearStashes", () => repo.ShowPopup(new ViewModels.ClearStashes(repo))));
+            else if (list == WorktreeList)
+                menu.Items.Add(Item("Text.PruneWorktrees", () => repo.ShowPopup(new ViewModels.PruneWorktrees(repo))));
 
             e.Handled = true;
             if (menu.Items.Count > 0)
@@ -69,9 +78,30 @@ namespace TalvaLio.Views
                 return;
 
             var menu = new ContextMenu();
+            menu.Items.Add(Item("Text.Repository.Clean", () => repo.ShowPopup(new ViewModels.Cleanup(repo))));
+
+            var lfs = new MenuItem() { Header = App.Text("Text.GitLFS") };
+            lfs.Items.Add(Item("Text.GitLFS.Prune", () => repo.ShowPopup(new ViewModels.LFSPrune(repo))));
+            lfs.Items.Add(Item("Text.GitLFS.Pull.Title", () => repo.ShowPopup(new ViewModels.LFSPull(repo))));
+            menu.Items.Add(lfs);
+
+            menu.Items.Add(Item("Text.AssumeUnchanged", async () =>
+            {
+                var vm = new ViewModels.AssumeUnchangedManager(repo);
+                App.ShowWindow(new AssumeUnchangedManager() { DataContext = vm });
+                await vm.LoadAsync();
+            }));
+
             e.Handled = true;
             if (menu.Items.Count > 0)
                 menu.Open(MenuButton);
+        }
+
+        private void OnConventionalCommitClicked(object sender, RoutedEventArgs e)
+        {
+            if (DataContext is ViewModels.Repository repo)
+                App.ShowWindow(new ConventionalCommitMessageBuilder() { DataContext = new ViewModels.ConventionalCommitMessageBuilder(repo) });
+            e.Handled = true;
         }
 
         /// <summary>

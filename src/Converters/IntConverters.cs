@@ -12,5 +12,8 @@ namespace TalvaLio.Converters
 
         public static readonly FuncValueConverter<int, IBrush> ToBookmarkBrush =
             new(v => v > 0 && v < BookmarkBrushes.Length ? BookmarkBrushes[v] : BookmarkBrushes[0]);
+
+        public static readonly FuncValueConverter<int, bool> IsZero =
+            new(v => v == 0);
     }
 }
