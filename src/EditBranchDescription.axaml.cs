@@ -10,7 +10,7 @@ namespace TalvaLio.Views
     /// <summary>
     /// Bindings in the markup expect a ViewModels.EditBranchDescription as data context.
     /// </summary>
-    public class EditBranchDescription : UserControl
+    public partial class EditBranchDescription : UserControl
     {
         /// <summary>
         /// Initializes a new instance of the <see cref="EditBranchDescription"/> class.
@@ -18,20 +18,6 @@ namespace TalvaLio.Views
         public EditBranchDescription()
         {
             InitializeComponent();
-        }
-
-        /// <summary>
-        /// Passing false skips loading the markup, so the title, target name and description box
-        /// never exist.
-        /// </summary>
-        [global::System.CodeDom.Compiler.GeneratedCodeAttribute("Avalonia.Generators.NameGenerator.InitializeComponentCodeGenerator", "11.3.22.0")]
-        [global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverageAttribute]
-        public void InitializeComponent(bool loadXaml = true)
-        {
-            if (loadXaml)
-            {
-                AvaloniaXamlLoader.Load(this);
-            }
         }
     }
 }

@@ -24,6 +24,7 @@ namespace TalvaLio.Views
 
             var item = (e.Source as StyledElement)?.DataContext;
             var menu = new ContextMenu();
+            AddBranchItems(menu, repo, list, item);
             switch (item)
             {
                 case Models.Branch { IsLocal: true } branch:
@@ -45,6 +46,26 @@ namespace TalvaLio.Views
             e.Handled = true;
             if (menu.Items.Count > 0)
                 menu.Open(list);
+        }
+
+        /// <summary>
+        /// Checkout, create, rename, describe and delete, for the branch, tag or commit clicked.
+        /// </summary>
+        private static void AddBranchItems(ContextMenu menu, ViewModels.Repository repo, ListBox list, object item)
+        {
+            if (item is Models.Branch { IsLocal: true, IsCurrent: false } other)
+                menu.Items.Add(Item("Text.Checkout", () => repo.ShowPopup(new ViewModels.Checkout(repo, other))));
+            if (item is Models.Branch { IsLocal: false } remote && repo.LocalBranches.Find(x => x.Upstream == remote.FullName) is { } tracking)
+                menu.Items.Add(Item("Text.Checkout.WithFastForward", () => repo.ShowPopup(new ViewModels.CheckoutAndFastForward(repo, tracking, remote))));
+            if (item is Models.Branch or Models.Tag or Models.Commit)
+                menu.Items.Add(Item("Text.CreateBranch.Title", () => repo.ShowPopup(new ViewModels.CreateBranch(repo, item))));
+            if (item is Models.Branch { IsLocal: true } local)
+            {
+                menu.Items.Add(Item("Text.RenameBranch", () => repo.ShowPopup(new ViewModels.RenameBranch(repo, local))));
+                menu.Items.Add(Item("Text.EditBranchDescription", () => repo.ShowPopup(new ViewModels.EditBranchDescription(repo, local))));
+            }
+            if (item is Models.Branch branch)
+                menu.Items.Add(Item("Text.DeleteBranch", () => repo.ShowPopup(new ViewModels.DeleteMultipleBranches(repo, SelectedOrClicked(list, branch)))));
         }
 
         private void OnMenuButtonClicked(object sender, RoutedEventArgs e)

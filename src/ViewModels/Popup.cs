@@ -32,6 +32,19 @@ namespace TalvaLio.ViewModels
             return Task.FromResult(true);
         }
 
+        /// <summary>
+        /// What git takes for a branch, tag or commit of the page's lists.
+        /// </summary>
+        protected static string RevisionOf(object target)
+        {
+            return target switch
+            {
+                Models.Branch branch => branch.FullName,
+                Models.Tag tag => "refs/tags/" + tag.Name,
+                _ => ((Models.Commit)target).SHA,
+            };
+        }
+
         private bool _inProgress;
     }
 }

@@ -1,0 +1,9 @@
+namespace TalvaLio.Models
+{
+    public enum DealWithLocalChanges
+    {
+        DoNothing,
+        StashAndReapply,
+        Discard,
+    }
+}
