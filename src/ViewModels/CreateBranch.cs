@@ -96,7 +96,7 @@ namespace TalvaLio.ViewModels
         }
 
         private readonly Repository _repo;
-        private string _name = string.Empty;
+        private string _name;
         private bool _checkoutAfterCreated = true;
         private Models.DealWithLocalChanges _localChangesMethod;
         private bool _overwriteExisting;
