@@ -19,7 +19,6 @@ namespace TalvaLio.ViewModels
         {
             _repo = repo;
             Target = target;
-            _name = target.Name;
         }
 
         public static ValidationResult ValidateName(string name, ValidationContext ctx)
