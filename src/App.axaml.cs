@@ -1,8 +1,10 @@
 using System;
+using System.Linq;
 
 using Avalonia;
 using Avalonia.Controls;
 using Avalonia.Controls.ApplicationLifetimes;
+using Avalonia.Data.Core.Plugins;
 using Avalonia.Markup.Xaml;
 using Avalonia.Metadata;
 
@@ -65,6 +67,11 @@ namespace TalvaLio
 
         public override void OnFrameworkInitializationCompleted()
         {
+            // Popups validate through INotifyDataErrorInfo when a value is set or Sure is pressed;
+            // Avalonia's own DataAnnotations check would flag empty fields as soon as they show.
+            foreach (var plugin in BindingPlugins.DataValidators.OfType<DataAnnotationsValidationPlugin>().ToArray())
+                BindingPlugins.DataValidators.Remove(plugin);
+
             if (ApplicationLifetime is IClassicDesktopStyleApplicationLifetime desktop)
                 desktop.MainWindow = CreateMainWindow();
 

@@ -11,7 +11,7 @@ namespace TalvaLio.Commands
     /// </summary>
     public class Command
     {
-        public class Result
+        public class ReadToEndResult
         {
             public int ExitCode { get; set; }
             public bool IsSuccess => ExitCode == 0;
@@ -23,7 +23,7 @@ namespace TalvaLio.Commands
 
         public List<string> Args { get; set; } = new();
 
-        public Result ReadToEnd()
+        public ReadToEndResult ReadToEnd()
         {
             var start = new ProcessStartInfo("git")
             {
@@ -53,10 +53,10 @@ namespace TalvaLio.Commands
             var stdout = proc.StandardOutput.ReadToEnd();
             proc.WaitForExit();
 
-            return new Result() { ExitCode = proc.ExitCode, StdOut = stdout, StdErr = stderr.Result.Trim() };
+            return new ReadToEndResult() { ExitCode = proc.ExitCode, StdOut = stdout, StdErr = stderr.Result.Trim() };
         }
 
-        public Task<Result> ReadToEndAsync()
+        public Task<ReadToEndResult> ReadToEndAsync()
         {
             return Task.Run(ReadToEnd);
         }
