@@ -25,6 +25,22 @@ namespace TalvaLio.Tests
             window.Close();
         }
 
+        [AvaloniaFact]
+        public void StartReopensWorkspacePagesOnlyWhenAsked()
+        {
+            using var repo = new TempRepo();
+            var workspace = Preferences.Instance.ActiveWorkspace;
+            workspace.Repositories = [repo.Path, repo.Path + "-gone"];
+            var launcher = (Launcher)App.CreateMainWindow().DataContext;
+            Assert.Equal(repo.Path, Assert.IsType<Repository>(launcher.ActivePage.Data).FullPath);
+            Assert.Equal(2, launcher.Pages.Count);
+
+            workspace.RestoreOnStartup = false;
+            launcher = (Launcher)App.CreateMainWindow().DataContext;
+            workspace.RestoreOnStartup = true;
+            Assert.Single(launcher.Pages);
+        }
+
         public class FailingPopup : Popup
         {
             [System.ComponentModel.DataAnnotations.Required]
