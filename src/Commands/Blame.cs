@@ -16,13 +16,17 @@ namespace TalvaLio.Commands
 
         /// <summary>
         /// Each line comes as a header naming its commit, then "key value" lines, then a tab and
-        /// the content.
+        /// the content. A failure, such as a revision without the file, throws with git's error.
         /// </summary>
         public List<Models.BlameLine> Result()
         {
             var lines = new List<Models.BlameLine>();
             Models.BlameLine line = null;
-            foreach (var row in ReadToEnd().StdOut.Split('\n'))
+            var rs = ReadToEnd();
+            if (!rs.IsSuccess)
+                throw new InvalidOperationException(rs.StdErr);
+
+            foreach (var row in rs.StdOut.Split('\n'))
             {
                 if (line == null)
                 {

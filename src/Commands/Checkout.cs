@@ -34,7 +34,7 @@ namespace TalvaLio.Commands
             // With nothing to stash, the pop would take an older stash.
             var stash = method == Models.DealWithLocalChanges.StashAndReapply && await Task.Run(() => HasLocalChanges(repo));
             if (stash)
-                await new Command() { WorkingDirectory = repo, Args = ["stash", "push"] }.ExecAsync();
+                await new Stash(repo).PushAsync();
 
             try
             {
@@ -45,7 +45,7 @@ namespace TalvaLio.Commands
             finally
             {
                 if (stash)
-                    await new Command() { WorkingDirectory = repo, Args = ["stash", "pop"] }.ExecAsync();
+                    await new Stash(repo).PopAsync();
             }
         }
     }

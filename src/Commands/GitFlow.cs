@@ -1,23 +1,24 @@
 using System;
+using System.Collections.Generic;
 
 namespace TalvaLio.Commands
 {
     public class GitFlow : Command
     {
         /// <summary>
-        /// The branch's git-flow type and its name without the prefix, from the prefixes
-        /// `git flow init` wrote to the config.
+        /// The branch prefixes `git flow init` wrote to the config, by branch type.
         /// </summary>
-        public static (Models.GitFlowBranchType, string) Detect(string repo, string branch)
+        public static Dictionary<Models.GitFlowBranchType, string> QueryPrefixes(string repo)
         {
+            var prefixes = new Dictionary<Models.GitFlowBranchType, string>();
             var rs = new Command() { WorkingDirectory = repo, Args = ["config", "--get-regexp", @"^gitflow\.prefix\.(feature|release|hotfix)$"] }.ReadToEnd();
             foreach (var line in rs.StdOut.Split('\n', StringSplitOptions.RemoveEmptyEntries))
             {
                 var parts = line.Split(' ', 2);
-                if (parts.Length == 2 && parts[1].Length > 0 && branch.StartsWith(parts[1]))
-                    return (Enum.Parse<Models.GitFlowBranchType>(parts[0].Substring(15), true), branch.Substring(parts[1].Length));
+                if (parts.Length == 2 && parts[1].Length > 0)
+                    prefixes[Enum.Parse<Models.GitFlowBranchType>(parts[0].Substring(15), true)] = parts[1];
             }
-            return (Models.GitFlowBranchType.None, branch);
+            return prefixes;
         }
 
         public GitFlow(string repo, Models.GitFlowBranchType type, string name, bool rebase, bool squash, bool keep)

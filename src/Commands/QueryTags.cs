@@ -7,7 +7,7 @@ namespace TalvaLio.Commands
         public QueryTags(string repo)
         {
             WorkingDirectory = repo;
-            Args = ["for-each-ref", "--sort=-creatordate", "--format=%(refname:short)%00%(objectname)%00%(*objectname)%00%(contents:subject)", "refs/tags"];
+            Args = ["for-each-ref", "--sort=-creatordate", "--format=%(refname:lstrip=2)%00%(objectname)%00%(*objectname)%00%(contents:subject)", "refs/tags"];
         }
 
         public List<Models.Tag> Result()

@@ -9,6 +9,18 @@ namespace TalvaLio.Commands
             WorkingDirectory = repo;
         }
 
+        public Task PushAsync()
+        {
+            Args = ["stash", "push"];
+            return ExecAsync();
+        }
+
+        public Task PopAsync()
+        {
+            Args = ["stash", "pop"];
+            return ExecAsync();
+        }
+
         public Task ApplyAsync(string name, bool restoreIndex)
         {
             Args = restoreIndex ? ["stash", "apply", "--index", name] : ["stash", "apply", name];

@@ -1,3 +1,4 @@
+using System;
 using System.Collections.ObjectModel;
 using System.Threading.Tasks;
 
@@ -23,8 +24,15 @@ namespace TalvaLio.ViewModels
 
         public async Task RemoveAsync(string file)
         {
-            await new Commands.AssumeUnchanged(_repo.FullPath).RemoveAsync(file);
-            Files.Remove(file);
+            try
+            {
+                await new Commands.AssumeUnchanged(_repo.FullPath).RemoveAsync(file);
+                Files.Remove(file);
+            }
+            catch (Exception e)
+            {
+                await new Views.Alert().ShowAsync(App.MainWindow, e.Message, true);
+            }
         }
 
         private readonly Repository _repo;

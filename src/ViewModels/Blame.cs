@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
 
@@ -107,7 +108,16 @@ namespace TalvaLio.ViewModels
 
             var sha = _revisions[_current];
             ViewCommitAction = await Task.Run(() => new Commands.QuerySingleCommit(Repo, sha).Result());
-            var data = await Task.Run(() => new Commands.Blame(Repo, File, sha, _ignoreWhitespace).Result());
+            List<Models.BlameLine> data;
+            try
+            {
+                data = await Task.Run(() => new Commands.Blame(Repo, File, sha, _ignoreWhitespace).Result());
+            }
+            catch (Exception e)
+            {
+                data = new();
+                await new Views.Alert().ShowAsync(App.MainWindow, e.Message, true);
+            }
             // Git's own test for a binary file: a NUL byte.
             UseBuiltInBlamer = data.Exists(x => x.Content.Contains('\0'));
             BlameData = UseBuiltInBlamer ? new() : data;

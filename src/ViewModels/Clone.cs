@@ -14,7 +14,7 @@ namespace TalvaLio.ViewModels
             {
                 if (SetProperty(ref _remote, value, true) && !string.IsNullOrWhiteSpace(value))
                 {
-                    // The local name follows the URL's last part until the person types one.
+                    // The local name defaults to the URL's last part.
                     var name = value.TrimEnd('/', '\\');
                     name = name.Substring(name.LastIndexOfAny(['/', '\\', ':']) + 1);
                     Local = name.EndsWith(".git") ? name.Substring(0, name.Length - 4) : name;
@@ -29,6 +29,7 @@ namespace TalvaLio.ViewModels
             set => SetProperty(ref _parentFolder, value, true);
         }
 
+        [Required(ErrorMessage = "Local name is required")]
         [CustomValidation(typeof(Clone), nameof(ValidateLocal))]
         public string Local
         {

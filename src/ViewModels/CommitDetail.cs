@@ -106,7 +106,17 @@ namespace TalvaLio.ViewModels
             if (data.Length == 0)
                 return null;
 
-            var image = ImageResult.FromMemory(data, ColorComponents.RedGreenBlueAlpha);
+            ImageResult image;
+            try
+            {
+                image = ImageResult.FromMemory(data, ColorComponents.RedGreenBlueAlpha);
+            }
+            catch
+            {
+                // Not an image, e.g. the pointer of a file kept in LFS.
+                return null;
+            }
+
             var pinned = GCHandle.Alloc(image.Data, GCHandleType.Pinned);
             try
             {

@@ -21,7 +21,14 @@ namespace TalvaLio.ViewModels
         {
             _repo = repo;
             Branch = branch;
-            (Type, _name) = Commands.GitFlow.Detect(repo.FullPath, branch.Name);
+            foreach (var (type, prefix) in repo.GitFlowPrefixes)
+            {
+                if (branch.Name.StartsWith(prefix))
+                {
+                    Type = type;
+                    _name = branch.Name.Substring(prefix.Length);
+                }
+            }
         }
 
         public override async Task<bool> Sure()

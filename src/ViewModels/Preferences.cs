@@ -30,11 +30,14 @@ namespace TalvaLio.ViewModels
         [JsonIgnore]
         public Workspace ActiveWorkspace => Workspaces.FirstOrDefault(x => x.IsActive);
 
+        /// <summary>
+        /// The repository node of a path; a folder node may hold the same path.
+        /// </summary>
         public RepositoryNode FindNode(string id, AvaloniaList<RepositoryNode> nodes = null)
         {
             foreach (var node in nodes ?? RepositoryNodes)
             {
-                if (node.Id == id)
+                if (node.Id == id && node.IsRepository)
                     return node;
                 if (FindNode(id, node.SubNodes) is { } found)
                     return found;

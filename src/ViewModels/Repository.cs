@@ -67,6 +67,11 @@ namespace TalvaLio.ViewModels
         /// <summary>
         /// Full names of the refs the history shows only, or leaves out; kept while the page is open.
         /// </summary>
+        /// <summary>
+        /// The git-flow branch prefixes of the repository's config, read with the lists.
+        /// </summary>
+        public Dictionary<Models.GitFlowBranchType, string> GitFlowPrefixes { get; private set; } = new();
+
         public HashSet<string> FilteredRefs { get; } = new();
 
         public HashSet<string> ExcludedRefs { get; } = new();
@@ -102,6 +107,7 @@ namespace TalvaLio.ViewModels
             var submodules = await Task.Run(() => new Commands.QuerySubmodules(path).Result());
             var worktrees = await Task.Run(() => new Commands.QueryWorktrees(path).Result());
             var commits = await Task.Run(() => new Commands.QueryCommits(path, logLimits).Result());
+            GitFlowPrefixes = await Task.Run(() => Commands.GitFlow.QueryPrefixes(path));
 
             LocalBranches = branches.FindAll(x => x.IsLocal);
             RemoteBranches = branches.FindAll(x => !x.IsLocal);

@@ -1,9 +1,12 @@
+using System.Linq;
 using System.Threading.Tasks;
 
 using Avalonia.Controls;
 using Avalonia.Headless;
 using Avalonia.Headless.XUnit;
 using Avalonia.Input;
+using Avalonia.Threading;
+using Avalonia.VisualTree;
 
 using TalvaLio.ViewModels;
 
@@ -14,7 +17,7 @@ namespace TalvaLio.Tests
     public class ShellTests
     {
         [AvaloniaFact]
-        public void StartShowsWelcomePage()
+        public void StartShowsWelcomePageWithSavedTree()
         {
             var window = TestApp.Start();
 
@@ -22,6 +25,13 @@ namespace TalvaLio.Tests
             Assert.Single(launcher.Pages);
             Assert.IsType<ViewModels.Welcome>(launcher.ActivePage.Data);
             Assert.False(launcher.ActivePage.Node.IsRepository);
+
+            var tree = window.GetVisualDescendants().OfType<TreeView>().Single();
+            var folder = (TreeViewItem)tree.ContainerFromIndex(0);
+            folder.IsExpanded = true;
+            Dispatcher.UIThread.RunJobs();
+            var names = folder.GetVisualDescendants().OfType<TextBlock>().Select(x => x.Text).ToList();
+            Assert.Equal(["group", "one", "two"], names.Where(x => x is "group" or "one" or "two"));
             window.Close();
         }
 

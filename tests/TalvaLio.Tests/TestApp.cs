@@ -20,6 +20,12 @@ namespace TalvaLio.Tests
         {
             var config = Path.Combine(Path.GetTempPath(), "talvalio-tests-" + Environment.ProcessId);
             Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", config);
+            // The tree the start must show: a folder holding two repositories.
+            Directory.CreateDirectory(Path.Combine(config, "TalvaLio"));
+            File.WriteAllText(Path.Combine(config, "TalvaLio", "preference.json"), """
+                {"RepositoryNodes":[{"Id":"/srv/group","Name":"group","SubNodes":[
+                  {"Id":"/srv/group/one","Name":"one","IsRepository":true},{"Id":"/srv/group/two","Name":"two","IsRepository":true}]}]}
+                """);
             return AppBuilder.Configure<App>().UseSkia().UseHeadless(new AvaloniaHeadlessPlatformOptions() { UseHeadlessDrawing = false });
         }
 

@@ -118,7 +118,7 @@ namespace TalvaLio.Tests
             var (launcher, welcome) = Start();
             await welcome.ScanDefaultCloneDir();
             Preferences.Instance.ActiveWorkspace.DefaultCloneDir = string.Empty;
-            var node = Preferences.Instance.FindNode(root);
+            var node = Preferences.Instance.RepositoryNodes.Last(x => x.Id == root);
             Assert.False(node.IsRepository);
             Assert.Equal(["a", "b"], node.SubNodes.Select(x => x.Name).Order());
             Assert.Contains(Path.Combine(root, "group", "b"), SavedPreferences());
