@@ -9,7 +9,11 @@ namespace TalvaLio.ViewModels
         /// </summary>
         public object Target { get; }
 
-        public bool HasLocalChanges { get; }
+        public bool HasLocalChanges
+        {
+            get => _hasLocalChanges;
+            private set => SetProperty(ref _hasLocalChanges, value);
+        }
 
         public Models.DealWithLocalChanges DealWithLocalChanges { get; set; }
 
@@ -17,7 +21,8 @@ namespace TalvaLio.ViewModels
         {
             _repo = repo;
             Target = target;
-            HasLocalChanges = Commands.Checkout.HasLocalChanges(repo.FullPath);
+            // The popup shows at once; the local-changes choice follows when git has answered.
+            Task.Run(() => Commands.Checkout.HasLocalChanges(repo.FullPath)).ContinueWith(t => HasLocalChanges = t.Result, TaskScheduler.FromCurrentSynchronizationContext());
         }
 
         public override async Task<bool> Sure()
@@ -27,5 +32,6 @@ namespace TalvaLio.ViewModels
         }
 
         private readonly Repository _repo;
+        private bool _hasLocalChanges;
     }
 }

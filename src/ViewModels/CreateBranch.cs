@@ -28,7 +28,11 @@ namespace TalvaLio.ViewModels
             }
         }
 
-        public bool HasLocalChanges { get; }
+        public bool HasLocalChanges
+        {
+            get => _hasLocalChanges;
+            private set => SetProperty(ref _hasLocalChanges, value);
+        }
 
         public Models.DealWithLocalChanges LocalChangesMethod
         {
@@ -61,7 +65,8 @@ namespace TalvaLio.ViewModels
         {
             _repo = repo;
             SelectedObject = basedOn;
-            HasLocalChanges = Commands.Checkout.HasLocalChanges(repo.FullPath);
+            // The popup shows at once; the local-changes choice follows when git has answered.
+            Task.Run(() => Commands.Checkout.HasLocalChanges(repo.FullPath)).ContinueWith(t => HasLocalChanges = t.Result, TaskScheduler.FromCurrentSynchronizationContext());
         }
 
         public static ValidationResult ValidateName(string name, ValidationContext ctx)
@@ -96,6 +101,7 @@ namespace TalvaLio.ViewModels
         }
 
         private readonly Repository _repo;
+        private bool _hasLocalChanges;
         private string _name;
         private bool _checkoutAfterCreated = true;
         private Models.DealWithLocalChanges _localChangesMethod;

@@ -6,14 +6,18 @@ namespace TalvaLio.ViewModels
     {
         public Models.Branch Target { get; }
 
-        public string Description { get; set; }
+        public string Description
+        {
+            get => _description;
+            set => SetProperty(ref _description, value);
+        }
 
         public EditBranchDescription(Repository repo, Models.Branch target)
         {
             _repo = repo;
             Target = target;
             _key = $"branch.{target.Name}.description";
-            Description = Config(_key).ReadToEnd().StdOut.TrimEnd();
+            Config(_key).ReadToEndAsync().ContinueWith(t => Description = t.Result.StdOut.TrimEnd(), TaskScheduler.FromCurrentSynchronizationContext());
         }
 
         public override async Task<bool> Sure()
@@ -33,5 +37,6 @@ namespace TalvaLio.ViewModels
 
         private readonly Repository _repo;
         private readonly string _key;
+        private string _description;
     }
 }

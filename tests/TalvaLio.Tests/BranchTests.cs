@@ -31,6 +31,7 @@ namespace TalvaLio.Tests
 
             var vm = new Checkout(repo, Local(repo, "dev"));
             TempRepo.Show(new Views.Checkout(), vm);
+            await TempRepo.Until(() => vm.HasLocalChanges);
             Assert.True(vm.HasLocalChanges);
             Assert.True(await vm.Sure());
             Assert.Equal("dev", r.Git("branch --show-current"));
@@ -176,12 +177,15 @@ namespace TalvaLio.Tests
             r.Commit("a.txt", "1", "first");
             var repo = await r.OpenAsync();
 
-            var vm = new EditBranchDescription(repo, Local(repo, "main")) { Description = "one\ntwo" };
+            var vm = new EditBranchDescription(repo, Local(repo, "main"));
             TempRepo.Show(new Views.EditBranchDescription(), vm);
+            await TempRepo.Until(() => vm.Description != null);
+            vm.Description = "one\ntwo";
             Assert.True(await vm.Sure());
             Assert.Equal("one\ntwo", r.Git("config branch.main.description"));
 
             vm = new EditBranchDescription(repo, Local(repo, "main"));
+            await TempRepo.Until(() => vm.Description != null);
             Assert.Equal("one\ntwo", vm.Description);
             vm.Description = "";
             Assert.True(await vm.Sure());

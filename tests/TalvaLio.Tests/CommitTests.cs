@@ -50,6 +50,7 @@ namespace TalvaLio.Tests
             File.WriteAllText(Path.Combine(r.Path, "b.txt"), "L\n2\nX\n");
             var repo = await r.OpenAsync();
             var vm = new CheckoutDetached(repo, repo.Tags[0]) { DealWithLocalChanges = Models.DealWithLocalChanges.StashAndReapply };
+            await TempRepo.Until(() => vm.HasLocalChanges);
             Assert.True(vm.HasLocalChanges);
             await Sure(new Views.CheckoutDetached(), vm);
             Assert.Equal(r.Git("rev-parse v1"), r.Git("rev-parse HEAD"));

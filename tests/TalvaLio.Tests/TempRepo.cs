@@ -64,6 +64,15 @@ namespace TalvaLio.Tests
             return window;
         }
 
+        /// <summary>
+        /// Lets the UI thread run until a view model's read from git has come in.
+        /// </summary>
+        public static async Task Until(Func<bool> condition)
+        {
+            for (var i = 0; i < 100 && !condition(); i++)
+                await Task.Delay(50);
+        }
+
         public void Dispose()
         {
             try

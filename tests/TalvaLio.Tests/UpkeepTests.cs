@@ -105,13 +105,16 @@ namespace TalvaLio.Tests
         }
 
         [AvaloniaFact]
-        public async Task CleanupPacksLooseObjects()
+        public async Task CleanupPacksAndPrunesUnreachableNow()
         {
             using var r = new TempRepo();
             r.Commit("a.txt", "1", "init");
+            File.WriteAllText(Path.Combine(r.Path, "a.txt"), "unreachable");
+            var loose = r.Git("hash-object -w a.txt");
             var repo = await r.OpenAsync();
             await Sure(new Views.Cleanup(), new Cleanup(repo));
             Assert.Contains("count: 0", r.Git("count-objects -v"));
+            Assert.Throws<InvalidOperationException>(() => r.Git($"cat-file -e {loose}"));
         }
 
         [AvaloniaFact]
@@ -162,8 +165,14 @@ namespace TalvaLio.Tests
             r.Git("lfs install --local");
             r.Git($"remote add origin {remote.Path}");
             Environment.SetEnvironmentVariable("GIT_LFS_SKIP_SMUDGE", "1");
-            r.Git("pull -q origin main");
-            Environment.SetEnvironmentVariable("GIT_LFS_SKIP_SMUDGE", null);
+            try
+            {
+                r.Git("pull -q origin main");
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("GIT_LFS_SKIP_SMUDGE", null);
+            }
             var file = Path.Combine(r.Path, "a.bin");
             Assert.StartsWith("version https://git-lfs", File.ReadAllText(file));
 
