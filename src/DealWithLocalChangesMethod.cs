@@ -24,10 +24,9 @@ namespace TalvaLio.Views
         public DealWithLocalChangesMethod()
         {
             Orientation = Orientation.Horizontal;
-            string[] labels = ["Do Nothing", "Stash & Reapply", "Discard"];
             foreach (var method in Enum.GetValues<Models.DealWithLocalChanges>())
             {
-                var radio = new RadioButton() { Content = labels[(int)method], Margin = new Thickness(0, 0, 8, 0), IsChecked = method == Method };
+                var radio = new RadioButton() { Content = App.Text("Text.LocalChanges." + method), Margin = new Thickness(0, 0, 8, 0), IsChecked = method == Method };
                 radio.IsCheckedChanged += (_, _) =>
                 {
                     if (radio.IsChecked == true)
