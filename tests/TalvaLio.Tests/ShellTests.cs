@@ -88,5 +88,30 @@ namespace TalvaLio.Tests
             Assert.Null(page.Popup);
             window.Close();
         }
+
+        [AvaloniaFact]
+        public async Task EnterIsSureUnlessTheFocusedBoxStealsIt()
+        {
+            using var r = new TempRepo();
+            r.Commit("a.txt", "a", "first");
+            var repo = await r.OpenAsync();
+            var popup = new EditBranchDescription(repo, repo.CurrentBranch);
+            repo.ShowPopup(popup);
+            await TempRepo.Until(() => popup.Description != null);
+            popup.Description = "kept";
+            var window = App.MainWindow;
+            Dispatcher.UIThread.RunJobs();
+
+            // The description box keeps Enter for a new line.
+            window.GetVisualDescendants().OfType<TextBox>().Single(x => x.Tag is Views.StealHotKey.Enter).Focus();
+            window.KeyPressQwerty(PhysicalKey.Enter, RawInputModifiers.None);
+            Assert.Same(popup, repo.Page.Popup);
+
+            window.FocusManager.ClearFocus();
+            window.KeyPressQwerty(PhysicalKey.Enter, RawInputModifiers.None);
+            await TempRepo.Until(() => repo.Page.Popup == null);
+            Assert.Null(repo.Page.Popup);
+            Assert.Equal("kept", r.Git("config branch.main.description"));
+        }
     }
 }
