@@ -1,9 +1,13 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
 
+using Avalonia.Controls;
 using Avalonia.Headless.XUnit;
+using Avalonia.Threading;
+using Avalonia.VisualTree;
 
 using TalvaLio.ViewModels;
 
@@ -170,6 +174,51 @@ namespace TalvaLio.Tests
             Assert.Equal(["sub", "second", "first"], repo.Commits.ConvertAll(x => x.Subject));
             Assert.Contains(repo.Commits[2].Decorators, x => x.IsTag && x.Name == "v1");
             Directory.Delete(r.Path + "-wt", true);
+        }
+
+        [AvaloniaFact]
+        public async Task MenusOfferItemsOnlyWhereTheyApply()
+        {
+            using var remote = new TempRepo(true);
+            using var r = new TempRepo();
+            r.Commit("a.txt", "a", "first");
+            r.Git($"remote add origin {remote.Path}");
+            r.Git("push -q -u origin main");
+            r.Git("push -q origin main:other");
+            r.Git("config gitflow.prefix.feature feature/");
+            r.Git("branch feature/x");
+            r.Commit("a.txt", "b", "second");
+            var repo = await r.OpenAsync();
+            var window = App.MainWindow;
+            Dispatcher.UIThread.RunJobs();
+
+            ContextMenu opened = null;
+            using var watch = MenuBase.OpenedEvent.AddClassHandler(typeof(ContextMenu), (s, _) => opened = (ContextMenu)s);
+            List<string> Menu(string list, object item)
+            {
+                var box = window.GetVisualDescendants().OfType<ListBox>().Single(x => x.Name == list);
+                ((Control)box.ContainerFromItem(item)).RaiseEvent(new ContextRequestedEventArgs());
+                Dispatcher.UIThread.RunJobs();
+                opened.Close();
+                return opened.Items.OfType<MenuItem>().Select(x => x.Header as string).ToList();
+            }
+
+            var checkout = App.Text("Text.Checkout");
+            Assert.DoesNotContain(checkout, Menu("LocalBranchList", repo.CurrentBranch));
+            var feature = Menu("LocalBranchList", repo.LocalBranches.Find(x => x.Name == "feature/x"));
+            Assert.Contains(checkout, feature);
+            Assert.Contains(App.Text("Text.GitFlow.FinishFeature"), feature);
+
+            var fastForward = App.Text("Text.Checkout.WithFastForward");
+            Assert.Contains(fastForward, Menu("RemoteBranchList", repo.RemoteBranches.Find(x => x.Name == "main")));
+            Assert.DoesNotContain(fastForward, Menu("RemoteBranchList", repo.RemoteBranches.Find(x => x.Name == "other")));
+
+            var head = Menu("CommitList", repo.Commits[0]);
+            Assert.Contains(App.Text("Text.DropHead"), head);
+            Assert.DoesNotContain(App.Text("Text.Rebase"), head);
+            var older = Menu("CommitList", repo.Commits[1]);
+            Assert.DoesNotContain(App.Text("Text.DropHead"), older);
+            Assert.Contains(App.Text("Text.Rebase"), older);
         }
     }
 }
