@@ -1,6 +1,5 @@
 using Avalonia.Controls;
 using Avalonia.Interactivity;
-using Avalonia.Platform.Storage;
 
 namespace TalvaLio.Views
 {
@@ -13,13 +12,9 @@ namespace TalvaLio.Views
 
         private async void SelectParentFolder(object _, RoutedEventArgs e)
         {
-            var topLevel = TopLevel.GetTopLevel(this);
-            if (topLevel == null)
-                return;
-
-            var selected = await topLevel.StorageProvider.OpenFolderPickerAsync(new FolderPickerOpenOptions() { AllowMultiple = false });
-            if (selected.Count == 1)
-                TxtParentFolder.Text = selected[0].TryGetLocalPath();
+            var folder = await ViewModels.Welcome.PickFolder();
+            if (folder != null)
+                TxtParentFolder.Text = folder;
             e.Handled = true;
         }
     }

@@ -121,8 +121,7 @@ namespace TalvaLio.Views
             }));
 
             e.Handled = true;
-            if (menu.Items.Count > 0)
-                menu.Open(MenuButton);
+            menu.Open(MenuButton);
         }
 
         private void OnConventionalCommitClicked(object sender, RoutedEventArgs e)

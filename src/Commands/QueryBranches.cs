@@ -8,7 +8,7 @@ namespace TalvaLio.Commands
         public QueryBranches(string repo)
         {
             WorkingDirectory = repo;
-            Args = ["for-each-ref", "--format=%(refname)%00%(objectname)%00%(HEAD)%00%(upstream)%00%(upstream:track)", "refs/heads", "refs/remotes"];
+            Args = ["for-each-ref", "--format=%(refname)%00%(HEAD)%00%(upstream)%00%(upstream:track)", "refs/heads", "refs/remotes"];
         }
 
         public List<Models.Branch> Result()
@@ -17,10 +17,10 @@ namespace TalvaLio.Commands
             foreach (var line in ReadToEnd().StdOut.Split('\n', System.StringSplitOptions.RemoveEmptyEntries))
             {
                 var parts = line.Split('\0');
-                if (parts.Length < 5 || parts[0].EndsWith("/HEAD"))
+                if (parts.Length < 4 || parts[0].EndsWith("/HEAD"))
                     continue;
 
-                var branch = new Models.Branch() { FullName = parts[0], Head = parts[1], IsCurrent = parts[2] == "*", Upstream = parts[3] };
+                var branch = new Models.Branch() { FullName = parts[0], IsCurrent = parts[1] == "*", Upstream = parts[2] };
                 if (parts[0].StartsWith("refs/heads/"))
                 {
                     branch.IsLocal = true;
@@ -34,8 +34,8 @@ namespace TalvaLio.Commands
                     branch.Name = shortName.Substring(slash + 1);
                 }
 
-                var ahead = Regex.Match(parts[4], @"ahead (\d+)");
-                var behind = Regex.Match(parts[4], @"behind (\d+)");
+                var ahead = Regex.Match(parts[3], @"ahead (\d+)");
+                var behind = Regex.Match(parts[3], @"behind (\d+)");
                 branch.Ahead = ahead.Success ? int.Parse(ahead.Groups[1].Value) : 0;
                 branch.Behind = behind.Success ? int.Parse(behind.Groups[1].Value) : 0;
                 branches.Add(branch);

@@ -7,7 +7,7 @@ namespace TalvaLio.Commands
         public QueryStashes(string repo)
         {
             WorkingDirectory = repo;
-            Args = ["stash", "list", "--format=%gd%x00%H%x00%s"];
+            Args = ["stash", "list", "--format=%gd%x00%s"];
         }
 
         public List<Models.Stash> Result()
@@ -16,8 +16,8 @@ namespace TalvaLio.Commands
             foreach (var line in ReadToEnd().StdOut.Split('\n', System.StringSplitOptions.RemoveEmptyEntries))
             {
                 var parts = line.Split('\0');
-                if (parts.Length == 3)
-                    stashes.Add(new Models.Stash() { Name = parts[0], SHA = parts[1], Message = parts[2] });
+                if (parts.Length == 2)
+                    stashes.Add(new Models.Stash() { Name = parts[0], Message = parts[1] });
             }
             return stashes;
         }

@@ -23,12 +23,8 @@ namespace TalvaLio.Commands
                 {
                     if (line.StartsWith("worktree "))
                         wt.FullPath = line.Substring(9);
-                    else if (line.StartsWith("HEAD "))
-                        wt.Head = line.Substring(5);
                     else if (line.StartsWith("branch "))
                         wt.Branch = line.Substring(7).Replace("refs/heads/", "");
-                    else if (line.StartsWith("prunable"))
-                        wt.IsPrunable = true;
                 }
                 worktrees.Add(wt);
             }

@@ -1,7 +1,7 @@
 namespace TalvaLio.Commands
 {
     /// <summary>
-    /// `git remote remove|prune <name>`.
+    /// `git remote remove|prune` of a remote.
     /// </summary>
     public class Remote : Command
     {

@@ -7,7 +7,6 @@ namespace TalvaLio.Models
         /// </summary>
         public string Name { get; set; }
         public string FullName { get; set; }
-        public string Head { get; set; }
         public bool IsLocal { get; set; }
         public bool IsCurrent { get; set; }
         public string Upstream { get; set; }

@@ -6,7 +6,6 @@ namespace TalvaLio.Models
         /// Its reflog name, such as stash@{0}.
         /// </summary>
         public string Name { get; set; }
-        public string SHA { get; set; }
         public string Message { get; set; }
     }
 }

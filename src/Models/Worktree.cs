@@ -3,8 +3,6 @@ namespace TalvaLio.Models
     public class Worktree
     {
         public string FullPath { get; set; }
-        public string Head { get; set; }
         public string Branch { get; set; }
-        public bool IsPrunable { get; set; }
     }
 }

@@ -56,13 +56,8 @@ namespace TalvaLio.ViewModels
                 }
             }
 
-            var page = new LauncherPage(node);
-            var repo = new Repository(node.Id, page);
-            page.Data = repo;
-            Pages.Add(page);
-            ActivePage = page;
+            AddPage(node);
             SavePages();
-            _ = repo.RefreshAsync();
         }
 
         public void CloseTab(object param)
@@ -98,11 +93,21 @@ namespace TalvaLio.ViewModels
         /// </summary>
         private void OpenWorkspacePages(Workspace workspace)
         {
-            foreach (var path in workspace.Repositories.ToArray())
+            foreach (var path in workspace.Repositories)
             {
                 if (Directory.Exists(path))
-                    OpenRepositoryInTab(Preferences.Instance.FindNode(path) ?? new RepositoryNode() { Id = path, Name = Path.GetFileName(path), IsRepository = true });
+                    AddPage(Preferences.Instance.FindNode(path) ?? new RepositoryNode() { Id = path, Name = Path.GetFileName(path), IsRepository = true });
             }
+        }
+
+        private void AddPage(RepositoryNode node)
+        {
+            var page = new LauncherPage(node);
+            var repo = new Repository(node.Id, page);
+            page.Data = repo;
+            Pages.Add(page);
+            ActivePage = page;
+            _ = repo.RefreshAsync();
         }
 
         /// <summary>

@@ -65,13 +65,13 @@ namespace TalvaLio.ViewModels
         }
 
         /// <summary>
-        /// Full names of the refs the history shows only, or leaves out; kept while the page is open.
-        /// </summary>
-        /// <summary>
         /// The git-flow branch prefixes of the repository's config, read with the lists.
         /// </summary>
         public Dictionary<Models.GitFlowBranchType, string> GitFlowPrefixes { get; private set; } = new();
 
+        /// <summary>
+        /// Full names of the refs the history shows only, or leaves out; kept while the page is open.
+        /// </summary>
         public HashSet<string> FilteredRefs { get; } = new();
 
         public HashSet<string> ExcludedRefs { get; } = new();

@@ -104,7 +104,7 @@ namespace TalvaLio.ViewModels
             }
         }
 
-        private static async Task<string> PickFolder()
+        internal static async Task<string> PickFolder()
         {
             var selected = await App.MainWindow.StorageProvider.OpenFolderPickerAsync(new FolderPickerOpenOptions() { AllowMultiple = false });
             return selected.Count == 1 ? selected[0].TryGetLocalPath() : null;
