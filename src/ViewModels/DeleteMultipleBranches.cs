@@ -20,12 +20,14 @@ namespace TalvaLio.ViewModels
 
         public override async Task<bool> Sure()
         {
-            foreach (var branch in Targets)
+            // Deleted branches leave Targets, so another Sure goes on with the rest.
+            foreach (var branch in new List<Models.Branch>(Targets))
             {
                 if (branch.IsLocal)
                     await new Commands.Branch(_repo.FullPath, Force ? "-D" : "-d", branch.Name).ExecAsync();
                 else
                     await new Commands.Push(_repo.FullPath, branch.Remote, [branch.Name], true).ExecAsync();
+                Targets.Remove(branch);
             }
             return true;
         }

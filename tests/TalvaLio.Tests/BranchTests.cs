@@ -161,8 +161,11 @@ namespace TalvaLio.Tests
             r.Git("push -q origin main merged");
             var repo = await r.OpenAsync();
 
-            var vm = new DeleteMultipleBranches(repo, repo.LocalBranches.FindAll(x => !x.IsCurrent)) { Force = true };
+            var vm = new DeleteMultipleBranches(repo, repo.LocalBranches.FindAll(x => !x.IsCurrent));
             TempRepo.Show(new Views.DeleteMultipleBranches(), vm);
+            await Assert.ThrowsAsync<InvalidOperationException>(vm.Sure);
+            Assert.Equal("main\nunmerged", r.Git("branch --format=%(refname:short)"));
+            vm.Force = true;
             Assert.True(await vm.Sure());
             Assert.Equal("main", r.Git("branch --format=%(refname:short)"));
 
