@@ -24,8 +24,8 @@ namespace TalvaLio.Views
         }
 
         /// <summary>
-        /// CommitRelationTracking is handed this view, as its first-commit code-behind names
-        /// the view's type; the view model does the work.
+        /// The branches and tags holding the shown commit, for the CommitRelationTracking
+        /// flyout, which is handed this view; the view model does the work.
         /// </summary>
         public Task<List<Models.Decorator>> GetRefsContainsThisCommitAsync()
         {

@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
 
@@ -153,7 +154,7 @@ namespace TalvaLio.Views
             return selected.Contains(clicked) ? selected : new List<T>() { clicked };
         }
 
-        internal static MenuItem Item(string textKey, System.Action action)
+        internal static MenuItem Item(string textKey, Action action)
         {
             var item = new MenuItem() { Header = App.Text(textKey) };
             item.Click += (_, e) =>

@@ -25,11 +25,8 @@ namespace TalvaLio.Views
             if ((e.Source as StyledElement)?.DataContext is not ViewModels.RepositoryNode node || DataContext is not ViewModels.Welcome welcome)
                 return;
 
-            var delete = new MenuItem() { Header = App.Text(node.IsRepository ? "Text.DeleteRepositoryNode.TitleForRepository" : "Text.DeleteRepositoryNode.TitleForGroup") };
-            delete.Click += (_, _) => welcome.DeleteNode(node);
-
             var menu = new ContextMenu();
-            menu.Items.Add(delete);
+            menu.Items.Add(Repository.Item(node.IsRepository ? "Text.DeleteRepositoryNode.TitleForRepository" : "Text.DeleteRepositoryNode.TitleForGroup", () => welcome.DeleteNode(node)));
             menu.Open(Tree);
             e.Handled = true;
         }

@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
 
@@ -17,7 +18,7 @@ namespace TalvaLio.Commands
         {
             Args = ["ls-files", "-v"];
             var files = new List<string>();
-            foreach (var line in (await ReadToEndAsync()).StdOut.Split('\n', System.StringSplitOptions.RemoveEmptyEntries))
+            foreach (var line in (await ReadToEndAsync()).StdOut.Split('\n', StringSplitOptions.RemoveEmptyEntries))
             {
                 if (line.StartsWith("h "))
                     files.Add(line.Substring(2));

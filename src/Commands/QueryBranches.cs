@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Text.RegularExpressions;
 
@@ -14,7 +15,7 @@ namespace TalvaLio.Commands
         public List<Models.Branch> Result()
         {
             var branches = new List<Models.Branch>();
-            foreach (var line in ReadToEnd().StdOut.Split('\n', System.StringSplitOptions.RemoveEmptyEntries))
+            foreach (var line in ReadToEnd().StdOut.Split('\n', StringSplitOptions.RemoveEmptyEntries))
             {
                 var parts = line.Split('\0');
                 if (parts.Length < 4 || parts[0].EndsWith("/HEAD"))

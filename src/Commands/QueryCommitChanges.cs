@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 
 namespace TalvaLio.Commands
@@ -14,7 +15,7 @@ namespace TalvaLio.Commands
         public List<Models.Change> Result()
         {
             var changes = new List<Models.Change>();
-            foreach (var line in ReadToEnd().StdOut.Split('\n', System.StringSplitOptions.RemoveEmptyEntries))
+            foreach (var line in ReadToEnd().StdOut.Split('\n', StringSplitOptions.RemoveEmptyEntries))
             {
                 // A rename or copy lists the old path, then the new one.
                 var parts = line.Split('\t');

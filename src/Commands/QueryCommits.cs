@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 
 namespace TalvaLio.Commands
@@ -15,7 +16,7 @@ namespace TalvaLio.Commands
         public List<Models.Commit> Result()
         {
             var commits = new List<Models.Commit>();
-            foreach (var line in ReadToEnd().StdOut.Split('\n', System.StringSplitOptions.RemoveEmptyEntries))
+            foreach (var line in ReadToEnd().StdOut.Split('\n', StringSplitOptions.RemoveEmptyEntries))
             {
                 var parts = line.Split('\0');
                 if (parts.Length < 7)
@@ -24,14 +25,14 @@ namespace TalvaLio.Commands
                 var commit = new Models.Commit()
                 {
                     SHA = parts[0],
-                    Parents = new List<string>(parts[1].Split(' ', System.StringSplitOptions.RemoveEmptyEntries)),
+                    Parents = new List<string>(parts[1].Split(' ', StringSplitOptions.RemoveEmptyEntries)),
                     Author = parts[2],
                     AuthorEmail = parts[3],
                     AuthorTime = ulong.Parse(parts[4]),
                     Subject = parts[6],
                 };
 
-                foreach (var d in parts[5].Split(", ", System.StringSplitOptions.RemoveEmptyEntries))
+                foreach (var d in parts[5].Split(", ", StringSplitOptions.RemoveEmptyEntries))
                 {
                     if (d.StartsWith("HEAD -> refs/heads/"))
                         commit.Decorators.Add(new() { Type = Models.DecoratorType.CurrentBranchHead, Name = d.Substring(19) });

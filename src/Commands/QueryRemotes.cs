@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 
 namespace TalvaLio.Commands
@@ -13,9 +14,9 @@ namespace TalvaLio.Commands
         public List<Models.Remote> Result()
         {
             var remotes = new List<Models.Remote>();
-            foreach (var line in ReadToEnd().StdOut.Split('\n', System.StringSplitOptions.RemoveEmptyEntries))
+            foreach (var line in ReadToEnd().StdOut.Split('\n', StringSplitOptions.RemoveEmptyEntries))
             {
-                var parts = line.Split(['\t', ' '], System.StringSplitOptions.RemoveEmptyEntries);
+                var parts = line.Split(['\t', ' '], StringSplitOptions.RemoveEmptyEntries);
                 if (parts.Length == 3 && parts[2] == "(fetch)")
                     remotes.Add(new Models.Remote() { Name = parts[0], URL = parts[1] });
             }

@@ -1,3 +1,5 @@
+using System;
+
 namespace TalvaLio.Commands
 {
     public class QuerySingleCommit : Command
@@ -17,7 +19,7 @@ namespace TalvaLio.Commands
             return new Models.Commit()
             {
                 SHA = parts[0],
-                Parents = new(parts[1].Split(' ', System.StringSplitOptions.RemoveEmptyEntries)),
+                Parents = new(parts[1].Split(' ', StringSplitOptions.RemoveEmptyEntries)),
                 Author = parts[2],
                 AuthorEmail = parts[3],
                 AuthorTime = ulong.Parse(parts[4]),

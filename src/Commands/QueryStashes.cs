@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 
 namespace TalvaLio.Commands
@@ -13,7 +14,7 @@ namespace TalvaLio.Commands
         public List<Models.Stash> Result()
         {
             var stashes = new List<Models.Stash>();
-            foreach (var line in ReadToEnd().StdOut.Split('\n', System.StringSplitOptions.RemoveEmptyEntries))
+            foreach (var line in ReadToEnd().StdOut.Split('\n', StringSplitOptions.RemoveEmptyEntries))
             {
                 var parts = line.Split('\0');
                 if (parts.Length == 2)

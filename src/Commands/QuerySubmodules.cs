@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 
 namespace TalvaLio.Commands
@@ -16,7 +17,7 @@ namespace TalvaLio.Commands
         public List<Models.Submodule> Result()
         {
             var byName = new Dictionary<string, Models.Submodule>();
-            foreach (var line in ReadToEnd().StdOut.Split('\n', System.StringSplitOptions.RemoveEmptyEntries))
+            foreach (var line in ReadToEnd().StdOut.Split('\n', StringSplitOptions.RemoveEmptyEntries))
             {
                 var space = line.IndexOf(' ');
                 var key = space > 0 ? line.Substring(0, space) : line;

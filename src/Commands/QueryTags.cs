@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 
 namespace TalvaLio.Commands
@@ -13,7 +14,7 @@ namespace TalvaLio.Commands
         public List<Models.Tag> Result()
         {
             var tags = new List<Models.Tag>();
-            foreach (var line in ReadToEnd().StdOut.Split('\n', System.StringSplitOptions.RemoveEmptyEntries))
+            foreach (var line in ReadToEnd().StdOut.Split('\n', StringSplitOptions.RemoveEmptyEntries))
                 tags.Add(new Models.Tag() { Name = line });
             return tags;
         }

@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 
 namespace TalvaLio.Commands
@@ -16,7 +17,7 @@ namespace TalvaLio.Commands
         public List<Models.Worktree> Result()
         {
             var worktrees = new List<Models.Worktree>();
-            foreach (var block in ReadToEnd().StdOut.Split("\n\n", System.StringSplitOptions.RemoveEmptyEntries))
+            foreach (var block in ReadToEnd().StdOut.Split("\n\n", StringSplitOptions.RemoveEmptyEntries))
             {
                 var wt = new Models.Worktree();
                 foreach (var line in block.Split('\n'))

@@ -56,8 +56,8 @@ namespace TalvaLio.ViewModels
 
         public async Task<List<Models.Decorator>> GetRefsContainsThisCommitAsync()
         {
-            var branches = await new Commands.Command() { WorkingDirectory = Repo, Args = ["branch", "-a", "--contains", _commit.SHA, "--format=%(refname)"] }.ReadToEndAsync();
-            var tags = await new Commands.Command() { WorkingDirectory = Repo, Args = ["tag", "--contains", _commit.SHA] }.ReadToEndAsync();
+            var branches = await new Commands.Branch(Repo, "-a", "--contains", _commit.SHA, "--format=%(refname)").ReadToEndAsync();
+            var tags = await new Commands.Tag(Repo, "--contains", [_commit.SHA]).ReadToEndAsync();
 
             var refs = new List<Models.Decorator>();
             foreach (var name in branches.StdOut.Split('\n', StringSplitOptions.RemoveEmptyEntries))

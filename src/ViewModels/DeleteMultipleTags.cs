@@ -21,7 +21,7 @@ namespace TalvaLio.ViewModels
             if (DeleteFromRemote)
             {
                 foreach (var remote in _repo.Remotes)
-                    await new Commands.Push(_repo.FullPath, remote.Name, Tags.ConvertAll(x => "refs/tags/" + x.Name), true).ExecAsync();
+                    await new Commands.Push(_repo.FullPath, remote.Name, Tags.ConvertAll(RevisionOf), true).ExecAsync();
             }
 
             await new Commands.Tag(_repo.FullPath, "-d", Tags.ConvertAll(x => x.Name)).ExecAsync();

@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 using System.Linq;
 
@@ -69,7 +70,7 @@ namespace TalvaLio.ViewModels
             var idx = Pages.IndexOf(page);
             Pages.Remove(page);
             if (_activePage == page || _activePage == null)
-                ActivePage = Pages[System.Math.Max(0, idx - 1)];
+                ActivePage = Pages[Math.Max(0, idx - 1)];
             SavePages();
         }
 

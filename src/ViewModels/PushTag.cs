@@ -34,7 +34,7 @@ namespace TalvaLio.ViewModels
         public override async Task<bool> Sure()
         {
             foreach (var remote in _pushAllRemotes ? Remotes : [_selectedRemote])
-                await new Commands.Push(_repo.FullPath, remote.Name, ["refs/tags/" + Target.Name], false).ExecAsync();
+                await new Commands.Push(_repo.FullPath, remote.Name, [RevisionOf(Target)], false).ExecAsync();
             return true;
         }
 

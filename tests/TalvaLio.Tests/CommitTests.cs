@@ -1,10 +1,8 @@
-using System;
 using System.IO;
 using System.IO.Compression;
 using System.Linq;
 using System.Threading.Tasks;
 
-using Avalonia.Controls;
 using Avalonia.Headless.XUnit;
 
 using TalvaLio.ViewModels;
@@ -15,20 +13,6 @@ namespace TalvaLio.Tests
 {
     public class CommitTests
     {
-        private static async Task Sure(Control view, Popup vm)
-        {
-            TempRepo.Show(view, vm);
-            Assert.True(vm.Check());
-            Assert.True(await vm.Sure());
-        }
-
-        private static async Task Until(Func<bool> done)
-        {
-            for (var i = 0; i < 100 && !done(); i++)
-                await Task.Delay(50);
-            Assert.True(done());
-        }
-
         /// <summary>
         /// main: "first" adds b.txt (tagged v1), "second" and "third" write a.txt.
         /// </summary>
@@ -52,7 +36,7 @@ namespace TalvaLio.Tests
             var vm = new CheckoutDetached(repo, repo.Tags[0]) { DealWithLocalChanges = Models.DealWithLocalChanges.StashAndReapply };
             await TempRepo.Until(() => vm.HasLocalChanges);
             Assert.True(vm.HasLocalChanges);
-            await Sure(new Views.CheckoutDetached(), vm);
+            await TempRepo.Sure(new Views.CheckoutDetached(), vm);
             Assert.Equal(r.Git("rev-parse v1"), r.Git("rev-parse HEAD"));
             Assert.Equal("HEAD", r.Git("rev-parse --abbrev-ref HEAD"));
             Assert.Equal("L\n2\n3\n", File.ReadAllText(Path.Combine(r.Path, "b.txt")));
@@ -63,7 +47,7 @@ namespace TalvaLio.Tests
         {
             using var r = ThreeCommits();
             var repo = await r.OpenAsync();
-            await Sure(new Views.Revert(), new Revert(repo, repo.Commits[0]) { AutoCommit = false });
+            await TempRepo.Sure(new Views.Revert(), new Revert(repo, repo.Commits[0]) { AutoCommit = false });
             Assert.Equal("third", r.Git("log -1 --format=%s"));
             Assert.Contains("M  a.txt", r.Git("status --porcelain"));
         }
@@ -74,7 +58,7 @@ namespace TalvaLio.Tests
             using var r = ThreeCommits();
             var repo = await r.OpenAsync();
             File.WriteAllText(Path.Combine(r.Path, "b.txt"), "local");
-            await Sure(new Views.DropHead(), new DropHead(repo, repo.Commits.First(x => x.IsHead)));
+            await TempRepo.Sure(new Views.DropHead(), new DropHead(repo, repo.Commits.First(x => x.IsHead)));
             Assert.Equal("second", r.Git("log -1 --format=%s"));
             Assert.Equal("M b.txt", r.Git("status --porcelain"));
         }
@@ -95,10 +79,10 @@ namespace TalvaLio.Tests
             var repo = await r.OpenAsync();
 
             var vm = new Rebase(repo, repo.LocalBranches.Find(x => x.Name == "clash"));
-            await Until(() => vm.TestingState == RebaseTestingState.WillCauseConflicts);
+            await TempRepo.Until(() => vm.TestingState == RebaseTestingState.WillCauseConflicts);
             vm = new Rebase(repo, repo.LocalBranches.Find(x => x.Name == "clean"));
-            await Until(() => vm.TestingState == RebaseTestingState.NoConflicts);
-            await Sure(new Views.Rebase(), vm);
+            await TempRepo.Until(() => vm.TestingState == RebaseTestingState.NoConflicts);
+            await TempRepo.Sure(new Views.Rebase(), vm);
             r.Git("merge-base --is-ancestor clean main");
         }
 
@@ -110,7 +94,7 @@ namespace TalvaLio.Tests
             var vm = new Archive(repo, repo.Tags[0]);
             Assert.False(vm.Check());
             vm.SaveFile = Path.Combine(r.Path, "out.zip");
-            await Sure(new Views.Archive(), vm);
+            await TempRepo.Sure(new Views.Archive(), vm);
             using var zip = ZipFile.OpenRead(vm.SaveFile);
             Assert.Equal(["b.txt"], zip.Entries.Select(x => x.FullName));
         }
@@ -125,11 +109,11 @@ namespace TalvaLio.Tests
             r.Git($"remote add b {b.Path}");
             r.Git("tag v2");
             var repo = await r.OpenAsync();
-            await Sure(new Views.PushTag(), new PushTag(repo, repo.Tags.Find(x => x.Name == "v1")) { PushAllRemotes = true });
+            await TempRepo.Sure(new Views.PushTag(), new PushTag(repo, repo.Tags.Find(x => x.Name == "v1")) { PushAllRemotes = true });
             Assert.Equal("v1v1", a.Git("tag") + b.Git("tag"));
             r.Git("push -q b v2");
 
-            await Sure(new Views.DeleteMultipleTags(), new DeleteMultipleTags(repo, repo.Tags) { DeleteFromRemote = true });
+            await TempRepo.Sure(new Views.DeleteMultipleTags(), new DeleteMultipleTags(repo, repo.Tags) { DeleteFromRemote = true });
             Assert.Equal("", r.Git("tag") + a.Git("tag") + b.Git("tag"));
         }
 
@@ -143,10 +127,10 @@ namespace TalvaLio.Tests
             r.Git("fetch -q origin");
             bare.Git("branch -D gone");
             var repo = await r.OpenAsync();
-            await Sure(new Views.PruneRemote(), new PruneRemote(repo, repo.Remotes[0]));
+            await TempRepo.Sure(new Views.PruneRemote(), new PruneRemote(repo, repo.Remotes[0]));
             Assert.Equal("origin/main", r.Git("branch -r"));
 
-            await Sure(new Views.DeleteRemote(), new DeleteRemote(repo, repo.Remotes[0]));
+            await TempRepo.Sure(new Views.DeleteRemote(), new DeleteRemote(repo, repo.Remotes[0]));
             Assert.Equal("", r.Git("remote"));
         }
 
@@ -162,10 +146,10 @@ namespace TalvaLio.Tests
 
             var vm = new GitFlowFinish(repo, repo.LocalBranches.Find(x => x.Name == "feature/f1")) { KeepBranch = true };
             Assert.Equal(Models.GitFlowBranchType.Feature, vm.Type);
-            await Sure(new Views.GitFlowFinish(), vm);
+            await TempRepo.Sure(new Views.GitFlowFinish(), vm);
             r.Git("merge-base --is-ancestor feature/f1 develop");
 
-            await Sure(new Views.GitFlowFinish(), new GitFlowFinish(repo, repo.LocalBranches.Find(x => x.Name == "release/1.0")));
+            await TempRepo.Sure(new Views.GitFlowFinish(), new GitFlowFinish(repo, repo.LocalBranches.Find(x => x.Name == "release/1.0")));
             Assert.Equal("1.0\nv1", r.Git("tag"));
             Assert.DoesNotContain("release/1.0", r.Git("branch"));
         }
@@ -184,10 +168,10 @@ namespace TalvaLio.Tests
             TempRepo.Show(view, vm);
 
             vm.IsFiltered = true;
-            await Until(() => repo.Commits.Count == 2);
+            await TempRepo.Until(() => repo.Commits.Count == 2);
             vm.IsExcluded = true;
             Assert.False(vm.IsFiltered);
-            await Until(() => repo.Commits.Count == 3 && repo.Commits.All(x => x.Subject != "side"));
+            await TempRepo.Until(() => repo.Commits.Count == 3 && repo.Commits.All(x => x.Subject != "side"));
         }
     }
 }

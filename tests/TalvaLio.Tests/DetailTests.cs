@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -16,20 +15,13 @@ namespace TalvaLio.Tests
 {
     public class DetailTests
     {
-        private static async Task Until(Func<bool> done)
-        {
-            for (var i = 0; i < 250 && !done(); i++)
-                await Task.Delay(20);
-            Assert.True(done());
-        }
-
         private static async Task<(ViewModels.CommitDetail, Views.CommitDetailStandalone)> OpenDetail(TempRepo r, int index)
         {
             var repo = await r.OpenAsync();
             var detail = new ViewModels.CommitDetail(repo.FullPath, repo.Commits[index].SHA);
             var window = new Views.CommitDetailStandalone() { DataContext = detail };
             window.Show();
-            await Until(() => detail.Changes.Count > 0);
+            await TempRepo.Until(() => detail.Changes.Count > 0);
             return (detail, window);
         }
 
@@ -78,12 +70,12 @@ namespace TalvaLio.Tests
             var blame = new ViewModels.Blame(r.Path, "a.txt", head);
             var window = new Views.Blame() { DataContext = blame };
             window.Show();
-            await Until(() => blame.BlameData != null);
+            await TempRepo.Until(() => blame.BlameData != null);
             Assert.Equal(head, blame.BlameData[0].SHA);
             Assert.Equal("indent", blame.ViewCommitAction.Subject);
 
             blame.IgnoreWhitespace = true;
-            await Until(() => blame.BlameData != null);
+            await TempRepo.Until(() => blame.BlameData != null);
             Assert.Equal(r.Git("rev-parse HEAD~2"), blame.BlameData[0].SHA);
 
             await blame.GotoPrevRevision();
@@ -104,7 +96,7 @@ namespace TalvaLio.Tests
             r.Git("add b.bin");
             r.Git("commit -qm bin");
             blame = new ViewModels.Blame(r.Path, "b.bin", "HEAD");
-            await Until(() => blame.BlameData != null);
+            await TempRepo.Until(() => blame.BlameData != null);
             Assert.True(blame.UseBuiltInBlamer);
         }
 
@@ -140,9 +132,9 @@ namespace TalvaLio.Tests
 
             var detail = new ViewModels.CommitDetail(r.Path, "HEAD");
             TempRepo.Show(new Views.CommitDetail(), detail);
-            await Until(() => detail.Changes.Count > 0);
+            await TempRepo.Until(() => detail.Changes.Count > 0);
             detail.SelectedChange = detail.Changes[0];
-            await Until(() => detail.ImageDiff != null);
+            await TempRepo.Until(() => detail.ImageDiff != null);
             Assert.Equal("3 × 2", detail.ImageDiff.OldSize);
             Assert.Equal(new PixelSize(5, 4), detail.ImageDiff.New.PixelSize);
         }

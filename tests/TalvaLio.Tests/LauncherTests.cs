@@ -21,7 +21,7 @@ namespace TalvaLio.Tests
 {
     public class LauncherTests
     {
-        private static Preferences Saved()
+        internal static Preferences Saved()
         {
             var file = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "TalvaLio", "preference.json");
             return JsonSerializer.Deserialize<Preferences>(File.ReadAllText(file));

@@ -5,6 +5,8 @@ using System.Threading.Tasks;
 
 using Avalonia.Controls;
 
+using Xunit;
+
 namespace TalvaLio.Tests
 {
     /// <summary>
@@ -65,12 +67,23 @@ namespace TalvaLio.Tests
         }
 
         /// <summary>
+        /// Validates and runs a popup over its view, as its Sure button does.
+        /// </summary>
+        public static async Task Sure(Control view, ViewModels.Popup vm)
+        {
+            Show(view, vm);
+            Assert.True(vm.Check());
+            Assert.True(await vm.Sure());
+        }
+
+        /// <summary>
         /// Lets the UI thread run until a view model's read from git has come in.
         /// </summary>
         public static async Task Until(Func<bool> condition)
         {
             for (var i = 0; i < 100 && !condition(); i++)
                 await Task.Delay(50);
+            Assert.True(condition());
         }
 
         public void Dispose()
@@ -81,7 +94,7 @@ namespace TalvaLio.Tests
             }
             catch
             {
-                // A git process may still hold a file; the temporary folder is cleaned later.
+                // A git process may still hold a file; then the temporary folder is left behind.
             }
         }
     }

@@ -16,13 +16,6 @@ namespace TalvaLio.Tests
 {
     public class UpkeepTests
     {
-        private static async Task Sure(Control view, Popup vm)
-        {
-            TempRepo.Show(view, vm);
-            Assert.True(vm.Check());
-            Assert.True(await vm.Sure());
-        }
-
         private static TempRepo WithStash()
         {
             var r = new TempRepo();
@@ -39,7 +32,7 @@ namespace TalvaLio.Tests
             using var r = WithStash();
             var repo = await r.OpenAsync();
             var vm = new ApplyStash(repo, repo.Stashes[0]) { RestoreIndex = true, DropAfterApply = true };
-            await Sure(new Views.ApplyStash(), vm);
+            await TempRepo.Sure(new Views.ApplyStash(), vm);
             Assert.Equal("a.txt", r.Git("diff --cached --name-only"));
             Assert.Empty(r.Git("stash list"));
         }
@@ -51,7 +44,7 @@ namespace TalvaLio.Tests
             File.WriteAllText(Path.Combine(r.Path, "a.txt"), "3");
             r.Git("stash");
             var repo = await r.OpenAsync();
-            await Sure(new Views.ClearStashes(), new ClearStashes(repo));
+            await TempRepo.Sure(new Views.ClearStashes(), new ClearStashes(repo));
             Assert.Empty(r.Git("stash list"));
         }
 
@@ -74,7 +67,8 @@ namespace TalvaLio.Tests
             var view = new Views.ChangeSubmoduleUrl();
             TempRepo.Show(view, vm);
             var switcher = view.GetVisualDescendants().OfType<Views.RemoteProtocolSwitcher>().Single();
-            Assert.False(switcher.IsVisible); // a local path is neither form
+            // A local path is neither form, so the switcher hides.
+            Assert.False(switcher.IsVisible);
 
             vm.Url = "https://example.com/team/lib.git";
             switcher.RaiseEvent(new RoutedEventArgs(Button.ClickEvent));
@@ -96,7 +90,7 @@ namespace TalvaLio.Tests
             using var r = WithSubmodule(lib);
             var repo = await r.OpenAsync();
             var vm = new SetSubmoduleBranch(repo, repo.Submodules[0]) { ChangeTo = "dev" };
-            await Sure(new Views.SetSubmoduleBranch(), vm);
+            await TempRepo.Sure(new Views.SetSubmoduleBranch(), vm);
             Assert.Equal("dev", r.Git("config -f .gitmodules submodule.sub.branch"));
 
             vm.ChangeTo = "";
@@ -112,7 +106,7 @@ namespace TalvaLio.Tests
             File.WriteAllText(Path.Combine(r.Path, "a.txt"), "unreachable");
             var loose = r.Git("hash-object -w a.txt");
             var repo = await r.OpenAsync();
-            await Sure(new Views.Cleanup(), new Cleanup(repo));
+            await TempRepo.Sure(new Views.Cleanup(), new Cleanup(repo));
             Assert.Contains("count: 0", r.Git("count-objects -v"));
             Assert.Throws<InvalidOperationException>(() => r.Git($"cat-file -e {loose}"));
         }
@@ -126,11 +120,14 @@ namespace TalvaLio.Tests
             r.Git($"worktree add -q -b side {wt}");
             Directory.Delete(wt, true);
             var repo = await r.OpenAsync();
-            await Sure(new Views.PruneWorktrees(), new PruneWorktrees(repo));
+            await TempRepo.Sure(new Views.PruneWorktrees(), new PruneWorktrees(repo));
             Assert.DoesNotContain("side", r.Git("worktree list"));
         }
 
-        private static int LfsObjects(TempRepo r) => Directory.GetFiles(Path.Combine(r.Path, ".git", "lfs", "objects"), "*", SearchOption.AllDirectories).Length;
+        private static int LFSObjects(TempRepo r)
+        {
+            return Directory.GetFiles(Path.Combine(r.Path, ".git", "lfs", "objects"), "*", SearchOption.AllDirectories).Length;
+        }
 
         [AvaloniaFact]
         public async Task LFSPruneDropsUnreferencedObject()
@@ -142,10 +139,10 @@ namespace TalvaLio.Tests
             File.WriteAllText(Path.Combine(r.Path, "b.bin"), "dropped");
             r.Git("add b.bin");
             r.Git("rm -q --cached b.bin");
-            Assert.Equal(2, LfsObjects(r));
+            Assert.Equal(2, LFSObjects(r));
             var repo = await r.OpenAsync();
-            await Sure(new Views.LFSPrune(), new LFSPrune(repo));
-            Assert.Equal(1, LfsObjects(r));
+            await TempRepo.Sure(new Views.LFSPrune(), new LFSPrune(repo));
+            Assert.Equal(1, LFSObjects(r));
         }
 
         [AvaloniaFact]
@@ -177,7 +174,7 @@ namespace TalvaLio.Tests
             Assert.StartsWith("version https://git-lfs", File.ReadAllText(file));
 
             var repo = await r.OpenAsync();
-            await Sure(new Views.LFSPull(), new LFSPull(repo));
+            await TempRepo.Sure(new Views.LFSPull(), new LFSPull(repo));
             Assert.Equal("large content", File.ReadAllText(file));
         }
 

@@ -23,11 +23,6 @@ namespace TalvaLio.Tests
             return (launcher, (ViewModels.Welcome)launcher.Pages[0].Data);
         }
 
-        private static string SavedPreferences()
-        {
-            return File.ReadAllText(Path.Combine(Environment.GetEnvironmentVariable("XDG_CONFIG_HOME"), "TalvaLio", "preference.json"));
-        }
-
         [AvaloniaFact]
         public async Task CloneRefusesEmptyUrlThenClonesAndOpens()
         {
@@ -70,7 +65,7 @@ namespace TalvaLio.Tests
             await welcome.OpenOrInitRepository(repo.Path);
             Assert.Equal(2, launcher.Pages.Count);
             Assert.Single(Preferences.Instance.RepositoryNodes, x => x.Id == repo.Path);
-            Assert.Contains(repo.Path, SavedPreferences());
+            Assert.Contains(LauncherTests.Saved().RepositoryNodes, x => x.Id == repo.Path);
 
             var folder = Directory.CreateTempSubdirectory().FullName;
             await welcome.OpenOrInitRepository(folder);
@@ -83,7 +78,7 @@ namespace TalvaLio.Tests
         }
 
         [AvaloniaFact]
-        public void OpenTerminalStartsInDefaultCloneDir()
+        public async Task OpenTerminalStartsInDefaultCloneDir()
         {
             var bin = Directory.CreateTempSubdirectory().FullName;
             var dir = Directory.CreateTempSubdirectory().FullName;
@@ -96,8 +91,7 @@ namespace TalvaLio.Tests
             try
             {
                 Start().Item2.OpenTerminal();
-                for (var i = 0; i < 50 && !File.Exists(Path.Combine(bin, "cwd")); i++)
-                    System.Threading.Thread.Sleep(100);
+                await TempRepo.Until(() => File.Exists(Path.Combine(bin, "cwd")));
                 Assert.Equal(dir, File.ReadAllText(Path.Combine(bin, "cwd")).Trim());
             }
             finally
@@ -125,14 +119,14 @@ namespace TalvaLio.Tests
             var node = Preferences.Instance.RepositoryNodes.Last(x => x.Id == root);
             Assert.False(node.IsRepository);
             Assert.Equal(["a", "b"], node.SubNodes.Select(x => x.Name).Order());
-            Assert.Contains(Path.Combine(root, "group", "b"), SavedPreferences());
+            Assert.Contains(LauncherTests.Saved().RepositoryNodes.Last(x => x.Id == root).SubNodes, x => x.Id == Path.Combine(root, "group", "b"));
 
             welcome.DeleteNode(node);
             var popup = Assert.IsType<DeleteRepositoryNode>(launcher.ActivePage.Popup);
             TempRepo.Show(new Views.DeleteRepositoryNode(), popup);
             await launcher.ActivePage.ProcessPopup();
             Assert.Null(Preferences.Instance.FindNode(Path.Combine(root, "a")));
-            Assert.DoesNotContain(Path.Combine(root, "group", "b"), SavedPreferences());
+            Assert.DoesNotContain(LauncherTests.Saved().RepositoryNodes, x => x.Id == root);
             Assert.True(Directory.Exists(Path.Combine(root, "a")));
         }
 
