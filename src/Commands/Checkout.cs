@@ -15,11 +15,12 @@ namespace TalvaLio.Commands
         }
 
         /// <summary>
-        /// Whether tracked files have changes; untracked files don't stand in a checkout's way.
+        /// Whether tracked files have changes; untracked files don't stand in a checkout's way. The
+        /// read takes no index lock, so a checkout started meanwhile is not refused.
         /// </summary>
         public static bool HasLocalChanges(string repo)
         {
-            return new Command() { WorkingDirectory = repo, Args = ["status", "--porcelain", "--untracked-files=no"] }.ReadToEnd().StdOut.Trim().Length > 0;
+            return new Command() { WorkingDirectory = repo, Args = ["--no-optional-locks", "status", "--porcelain", "--untracked-files=no"] }.ReadToEnd().StdOut.Trim().Length > 0;
         }
 
         /// <summary>
