@@ -16,9 +16,10 @@ namespace TalvaLio.Commands
             var remotes = new List<Models.Remote>();
             foreach (var line in ReadToEnd().StdOut.Split('\n', StringSplitOptions.RemoveEmptyEntries))
             {
-                var parts = line.Split(['\t', ' '], StringSplitOptions.RemoveEmptyEntries);
-                if (parts.Length == 3 && parts[2] == "(fetch)")
-                    remotes.Add(new Models.Remote() { Name = parts[0], URL = parts[1] });
+                // A local path may hold spaces, so only the tab and the last space split the line.
+                var parts = line.Split('\t', 2);
+                if (parts.Length == 2 && parts[1].EndsWith(" (fetch)"))
+                    remotes.Add(new Models.Remote() { Name = parts[0], URL = parts[1].Substring(0, parts[1].Length - 8) });
             }
             return remotes;
         }

@@ -99,9 +99,11 @@ namespace TalvaLio.ViewModels
         public async Task RefreshAsync()
         {
             var path = FullPath;
-            var logLimits = GetLogLimits();
             var branches = await Task.Run(() => new Commands.QueryBranches(path).Result());
             var tags = await Task.Run(() => new Commands.QueryTags(path).Result());
+            // git log refuses a filtered ref that was renamed or deleted, which would empty the history.
+            FilteredRefs.RemoveWhere(x => !branches.Exists(b => b.FullName == x) && !tags.Exists(t => "refs/tags/" + t.Name == x));
+            var logLimits = GetLogLimits();
             var remotes = await Task.Run(() => new Commands.QueryRemotes(path).Result());
             var stashes = await Task.Run(() => new Commands.QueryStashes(path).Result());
             var submodules = await Task.Run(() => new Commands.QuerySubmodules(path).Result());

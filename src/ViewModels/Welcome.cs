@@ -91,7 +91,8 @@ namespace TalvaLio.ViewModels
 
         private static void ScanRepositories(DirectoryInfo dir, RepositoryNode parent)
         {
-            foreach (var sub in dir.EnumerateDirectories())
+            // A folder the person may not read holds nothing to list, and must not end the scan.
+            foreach (var sub in dir.EnumerateDirectories("*", new EnumerationOptions() { IgnoreInaccessible = true }))
             {
                 if (sub.Name.StartsWith('.'))
                     continue;

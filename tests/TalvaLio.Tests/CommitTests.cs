@@ -126,11 +126,14 @@ namespace TalvaLio.Tests
             r.Git("push -q origin main main:gone");
             r.Git("fetch -q origin");
             bare.Git("branch -D gone");
+            r.Git("remote add spaced \"/my remotes/x.git\"");
             var repo = await r.OpenAsync();
             await TempRepo.Sure(new Views.PruneRemote(), new PruneRemote(repo, repo.Remotes[0]));
             Assert.Equal("origin/main", r.Git("branch -r"));
 
-            await TempRepo.Sure(new Views.DeleteRemote(), new DeleteRemote(repo, repo.Remotes[0]));
+            // A remote at a path with a space is listed, and goes too.
+            foreach (var remote in repo.Remotes)
+                await TempRepo.Sure(new Views.DeleteRemote(), new DeleteRemote(repo, remote));
             Assert.Equal("", r.Git("remote"));
         }
 
@@ -172,6 +175,13 @@ namespace TalvaLio.Tests
             vm.IsExcluded = true;
             Assert.False(vm.IsFiltered);
             await TempRepo.Until(() => repo.Commits.Count == 3 && repo.Commits.All(x => x.Subject != "side"));
+
+            // Renaming the filtered branch drops its filter rather than emptying the history.
+            vm.IsFiltered = true;
+            await TempRepo.Until(() => repo.Commits.Count == 2);
+            await TempRepo.Sure(new Views.RenameBranch(), new RenameBranch(repo, side) { Name = "side2" });
+            await repo.RefreshAsync();
+            Assert.Equal(4, repo.Commits.Count);
         }
     }
 }

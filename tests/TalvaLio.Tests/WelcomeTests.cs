@@ -111,6 +111,8 @@ namespace TalvaLio.Tests
             Directory.CreateDirectory(Path.Combine(root, "group"));
             Directory.Move(b.Path, Path.Combine(root, "group", "b"));
             Directory.CreateDirectory(Path.Combine(root, "plain"));
+            Directory.CreateDirectory(Path.Combine(root, "locked"));
+            File.SetUnixFileMode(Path.Combine(root, "locked"), UnixFileMode.None);
             Preferences.Instance.ActiveWorkspace.DefaultCloneDir = root;
 
             var (launcher, welcome) = Start();
