@@ -37,23 +37,23 @@ namespace TalvaLio.ViewModels
         /// <summary>
         /// True for a binary file, which git's line blame can't show.
         /// </summary>
-        public bool UseBuiltInBlamer
+        public bool IsBinary
         {
-            get => _useBuiltInBlamer;
-            private set => SetProperty(ref _useBuiltInBlamer, value);
+            get => _isBinary;
+            private set => SetProperty(ref _isBinary, value);
         }
 
-        public Models.Commit ViewCommitAction
+        public Models.Commit Commit
         {
-            get => _viewCommitAction;
+            get => _commit;
             private set
             {
-                if (SetProperty(ref _viewCommitAction, value))
+                if (SetProperty(ref _commit, value))
                     OnPropertyChanged(nameof(PrevRevision));
             }
         }
 
-        public string PrevRevision => _viewCommitAction?.Parents.Count > 0 ? _viewCommitAction.Parents[0] : null;
+        public string PrevRevision => _commit?.Parents.Count > 0 ? _commit.Parents[0] : null;
 
         public bool CanBack => _current > 0;
         public bool CanForward => _current < _revisions.Count - 1;
@@ -107,7 +107,7 @@ namespace TalvaLio.ViewModels
             BlameData = null;
 
             var sha = _revisions[_current];
-            ViewCommitAction = await Task.Run(() => new Commands.QuerySingleCommit(Repo, sha).Result());
+            Commit = await Task.Run(() => new Commands.QuerySingleCommit(Repo, sha).Result());
             List<Models.BlameLine> data;
             try
             {
@@ -119,15 +119,15 @@ namespace TalvaLio.ViewModels
                 await new Views.Alert().ShowAsync(App.MainWindow, e.Message, true);
             }
             // Git's own test for a binary file: a NUL byte.
-            UseBuiltInBlamer = data.Exists(x => x.Content.Contains('\0'));
-            BlameData = UseBuiltInBlamer ? new() : data;
+            IsBinary = data.Exists(x => x.Content.Contains('\0'));
+            BlameData = IsBinary ? new() : data;
         }
 
         private readonly List<string> _revisions = new();
         private int _current = -1;
         private bool _ignoreWhitespace;
         private List<Models.BlameLine> _blameData;
-        private bool _useBuiltInBlamer;
-        private Models.Commit _viewCommitAction;
+        private bool _isBinary;
+        private Models.Commit _commit;
     }
 }

@@ -72,23 +72,23 @@ namespace TalvaLio.Tests
             window.Show();
             await TempRepo.Until(() => blame.BlameData != null);
             Assert.Equal(head, blame.BlameData[0].SHA);
-            Assert.Equal("indent", blame.ViewCommitAction.Subject);
+            Assert.Equal("indent", blame.Commit.Subject);
 
             blame.IgnoreWhitespace = true;
             await TempRepo.Until(() => blame.BlameData != null);
             Assert.Equal(r.Git("rev-parse HEAD~2"), blame.BlameData[0].SHA);
 
             await blame.GotoPrevRevision();
-            Assert.Equal("second", blame.ViewCommitAction.Subject);
+            Assert.Equal("second", blame.Commit.Subject);
             await blame.NavigateToCommit(blame.BlameData[0].SHA);
-            Assert.Equal("first", blame.ViewCommitAction.Subject);
+            Assert.Equal("first", blame.Commit.Subject);
             Assert.Null(blame.PrevRevision);
             await blame.Back();
             await blame.Back();
-            Assert.Equal(head, blame.ViewCommitAction.SHA);
+            Assert.Equal(head, blame.Commit.SHA);
             Assert.False(blame.CanBack);
             await blame.Forward();
-            Assert.Equal("second", blame.ViewCommitAction.Subject);
+            Assert.Equal("second", blame.Commit.Subject);
             Assert.Equal(2, blame.BlameData.Count);
             window.Close();
 
@@ -97,7 +97,7 @@ namespace TalvaLio.Tests
             r.Git("commit -qm bin");
             blame = new ViewModels.Blame(r.Path, "b.bin", "HEAD");
             await TempRepo.Until(() => blame.BlameData != null);
-            Assert.True(blame.UseBuiltInBlamer);
+            Assert.True(blame.IsBinary);
         }
 
         [AvaloniaFact]
