@@ -8,7 +8,7 @@ namespace TalvaLio.ViewModels
         /// <summary>
         /// The branch, tag or commit the new branch starts at.
         /// </summary>
-        public object SelectedObject { get; }
+        public object BasedOn { get; }
 
         [Required(ErrorMessage = "Branch name is required")]
         [CustomValidation(typeof(CreateBranch), nameof(ValidateName))]
@@ -64,7 +64,7 @@ namespace TalvaLio.ViewModels
         public CreateBranch(Repository repo, object basedOn)
         {
             _repo = repo;
-            SelectedObject = basedOn;
+            BasedOn = basedOn;
             // The popup shows at once; the local-changes choice follows when git has answered.
             Task.Run(() => Commands.Checkout.HasLocalChanges(repo.FullPath)).ContinueWith(t => HasLocalChanges = t.Result, TaskScheduler.FromCurrentSynchronizationContext());
         }
@@ -90,7 +90,7 @@ namespace TalvaLio.ViewModels
 
         public override async Task<bool> Sure()
         {
-            var basedOn = RevisionOf(SelectedObject);
+            var basedOn = RevisionOf(BasedOn);
             if (_checkoutAfterCreated)
                 await Commands.Checkout.RunAsync(_repo.FullPath, _localChangesMethod, [_overwriteExisting ? "-B" : "-b", _name, basedOn]);
             else if (_overwriteExisting)

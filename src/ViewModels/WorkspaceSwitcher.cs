@@ -25,7 +25,7 @@ namespace TalvaLio.ViewModels
                 if (SetProperty(ref _filter, value))
                 {
                     UpdateFilteredWorkspaces();
-                    ActiveWorkspace = FilteredWorkspaces.FirstOrDefault();
+                    SelectedWorkspace = FilteredWorkspaces.FirstOrDefault();
                 }
             }
         }
@@ -33,10 +33,10 @@ namespace TalvaLio.ViewModels
         /// <summary>
         /// The selected workspace; the active one when the flyout opens.
         /// </summary>
-        public Workspace ActiveWorkspace
+        public Workspace SelectedWorkspace
         {
-            get => _activeWorkspace;
-            set => SetProperty(ref _activeWorkspace, value);
+            get => _selectedWorkspace;
+            set => SetProperty(ref _selectedWorkspace, value);
         }
 
         public WorkspaceSwitcher(Launcher launcher, Action close)
@@ -44,7 +44,7 @@ namespace TalvaLio.ViewModels
             _launcher = launcher;
             _close = close;
             UpdateFilteredWorkspaces();
-            _activeWorkspace = Preferences.Instance.ActiveWorkspace;
+            _selectedWorkspace = Preferences.Instance.ActiveWorkspace;
         }
 
         public void ClearFilter()
@@ -54,11 +54,11 @@ namespace TalvaLio.ViewModels
 
         public void Switch()
         {
-            if (_activeWorkspace == null)
+            if (_selectedWorkspace == null)
                 return;
 
-            if (!_activeWorkspace.IsActive)
-                _launcher.SwitchWorkspace(_activeWorkspace);
+            if (!_selectedWorkspace.IsActive)
+                _launcher.SwitchWorkspace(_selectedWorkspace);
             _close();
         }
 
@@ -71,6 +71,6 @@ namespace TalvaLio.ViewModels
         private readonly Action _close;
         private List<Workspace> _filteredWorkspaces;
         private string _filter = string.Empty;
-        private Workspace _activeWorkspace;
+        private Workspace _selectedWorkspace;
     }
 }
