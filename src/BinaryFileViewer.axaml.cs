@@ -84,16 +84,16 @@ namespace TalvaLio.Views
             if (sender is not ScrollBar vs)
                 return;
 
-            var parent = this.FindDescendantOfType<HexViewer>();
-            if (parent != null)
-                parent.Offset = (long)(Math.Ceiling(vs.Value / 18) * 16);
+            var hexViewer = this.FindDescendantOfType<HexViewer>();
+            if (hexViewer != null)
+                hexViewer.Offset = (long)(Math.Ceiling(vs.Value / 18) * 16);
         }
 
         private void OnGotoAddressTextChanged(object sender, TextChangedEventArgs e)
         {
             if (sender is BinaryFileAddressTextBox tb &&
                 DataContext is ViewModels.BinaryFileViewer viewer &&
-                viewer.Content is Models.BinaryFile output)
+                viewer.Content is Models.BinaryFile file)
             {
                 var addr = tb.Text;
                 if (string.IsNullOrEmpty(addr))
@@ -110,7 +110,7 @@ namespace TalvaLio.Views
                     // Ignore
                 }
 
-                if (index < 0 || index >= output.Size)
+                if (index < 0 || index >= file.Size)
                     return;
 
                 var vs = ContentPanel.FindDescendantOfType<ScrollBar>();
@@ -122,8 +122,8 @@ namespace TalvaLio.Views
                     vs.Value = Math.Max(0, pos);
                 }
 
-                var parent = this.FindDescendantOfType<HexViewer>();
-                parent?.SetHighlightedIndex(index);
+                var hexViewer = this.FindDescendantOfType<HexViewer>();
+                hexViewer?.SetHighlightedIndex(index);
             }
         }
     }

@@ -30,7 +30,7 @@ namespace TalvaLio.Views
             // Skip releases a child already handled; the mouse's back and forward side buttons
             // step through viewed revisions.
             if (!e.Handled &&
-                DataContext is TalvaLio.ViewModels.Blame blame)
+                DataContext is ViewModels.Blame blame)
             {
                 if (e.InitialPressMouseButton == MouseButton.XButton1)
                 {

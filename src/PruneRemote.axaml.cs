@@ -8,7 +8,7 @@ namespace TalvaLio.Views
         {
             // Loads the markup, whose binding to Remote.Name needs a PruneRemote view model as
             // DataContext.
-            InitializeComponent(true);
+            InitializeComponent();
         }
     }
 }

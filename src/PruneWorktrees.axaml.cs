@@ -8,7 +8,7 @@ namespace TalvaLio.Views
         {
             // Loads the markup, which reads only resources, so no particular DataContext is
             // needed.
-            InitializeComponent(true);
+            InitializeComponent();
         }
     }
 }

@@ -8,7 +8,7 @@ namespace TalvaLio.Views
         public PushTag()
         {
             // Loads PushTag.axaml, whose controls bind to the PushTag view model.
-            InitializeComponent(true);
+            InitializeComponent();
         }
     }
 }
